@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CoinDespawner : MonoBehaviour
+{
+    #region UNITY_FUNCTIONS
+    void OnEnable()
+    {
+        CollisionDetector.Instance.GetComponent<CollisionDetector>().Fit += ()
+        =>
+        {
+            // A pooled coin gains a handler on every enable; this check makes repeated calls
+            // no-ops.
+            if (!gameObject.activeSelf) return;
+
+            gameObject.SetActive(false);
+        };
+    }
+    #endregion
+}

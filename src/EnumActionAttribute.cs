@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[AttributeUsage(AttributeTargets.Field)]
+public class EnumActionAttribute : PropertyAttribute
+{
+    public Type enumType;
+    public EnumActionAttribute(Type enumType)
+    {
+        this.enumType = enumType;
+    }
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class PageSlideTrigger : MonoBehaviour 
+{
+	[SerializeField] private List<PageSlider> pages;
+	private int x;
+	
+	[EnumAction(typeof(ScrollDirection))]
+	public void ChangePage(int direction)
+	{
+		if(!gameObject.activeSelf)
+			return;
+
+		// Input is dropped while any page is still animating.
+		foreach(var page in pages) 
+		{
+			if(!page.IsCoroutineDone) 
+				return;
+		}
+
+		// A direction of 1 maps to -1, and any other value maps to +1.
+		int dir = direction == 1 ? -1 : 1;
+
+		if(!CanSlide(dir)) 
+		{
+			AudioController.Instance.PlaySound("Wrong");
+			return;
+		}
+
+		OnSlide(dir);
+		AudioController.Instance.PlaySound("Select3");
+
+		foreach(var page in pages)
+		{
+			page.Slide(dir);
+		}
+	}
+
+	private bool CanSlide(int dir)
+	{
+		// x is the net slide count, kept within [-(Count-1), Count-2]. A refused move is clamped
+		// back to the bound. Three pages give [-2, 1].
+		x += dir;
+		
+		if(x < -pages.Count+1)
+		{
+			x = -pages.Count+1;
+			return false;
+		}
+
+		if(x > pages.Count-2)
+		{
+			x = pages.Count-2;
+			return false;
+		}
+		return true;
+	}
+
+	public    event System.Action<int> Slid;
+	private void OnSlide(int dir) 
+	{
+		var handler = Slid;
+		if(handler != null) 
+			handler(dir);
+	}
+}
