@@ -1,0 +1,322 @@
+// Stand-in for the Unity engine: rendering (shaders, materials, textures, meshes, renderers, camera, particles).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// An axis-aligned box.
+    /// </summary>
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            this.size = size;
+        }
+
+        public Vector3 extents => size * 0.5f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+    }
+
+    /// <summary>
+    /// A named shader; also holds the global shader properties.
+    /// </summary>
+    public class Shader : Object
+    {
+        private static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+        private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+        private static readonly Dictionary<int, float> globalFloats = new Dictionary<int, float>();
+
+        public static Shader Find(string name)
+        {
+            if (!shaders.TryGetValue(name, out var shader))
+                shaders[name] = shader = new Shader { name = name };
+            return shader;
+        }
+
+        public static int PropertyToID(string name)
+        {
+            if (!ids.TryGetValue(name, out var id))
+                ids[name] = id = ids.Count + 1;
+            return id;
+        }
+
+        public static void SetGlobalFloat(int nameID, float value) => globalFloats[nameID] = value;
+        public static void SetGlobalFloat(string name, float value) => SetGlobalFloat(PropertyToID(name), value);
+        public static float GetGlobalFloat(int nameID) => globalFloats.TryGetValue(nameID, out var v) ? v : 0f;
+        public static float GetGlobalFloat(string name) => GetGlobalFloat(PropertyToID(name));
+    }
+
+    /// <summary>
+    /// Shader properties by id; color is "_Color" and mainTexture "_MainTex".
+    /// </summary>
+    public class Material : Object
+    {
+        private static readonly int colorId = Shader.PropertyToID("_Color");
+        private static readonly int mainTexId = Shader.PropertyToID("_MainTex");
+        private Dictionary<int, float> floats = new Dictionary<int, float>();
+        private Dictionary<int, Color> colors = new Dictionary<int, Color>();
+        private Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
+
+        public Shader shader { get; set; }
+
+        internal Material()
+        {
+            colors[colorId] = Color.white;
+        }
+
+        public Material(Shader shader) : this()
+        {
+            this.shader = shader;
+        }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            shader = source.shader;
+            floats = new Dictionary<int, float>(source.floats);
+            colors = new Dictionary<int, Color>(source.colors);
+            textures = new Dictionary<int, Texture>(source.textures);
+        }
+
+        public Color color { get => GetColor(colorId); set => SetColor(colorId, value); }
+        public Texture mainTexture { get => GetTexture(mainTexId); set => SetTexture(mainTexId, value); }
+
+        public void SetFloat(int nameID, float value) => floats[nameID] = value;
+        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
+        public float GetFloat(int nameID) => floats.TryGetValue(nameID, out var v) ? v : 0f;
+        public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
+        public void SetColor(int nameID, Color value) => colors[nameID] = value;
+        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
+        public Color GetColor(int nameID) => colors.TryGetValue(nameID, out var v) ? v : default(Color);
+        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
+        public void SetTexture(int nameID, Texture value) => textures[nameID] = value;
+        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
+        public Texture GetTexture(int nameID) => textures.TryGetValue(nameID, out var v) ? v : null;
+        public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        internal Texture2D() { }
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public class Sprite : Object
+    {
+        internal Sprite() { }
+    }
+
+    public static class RenderSettings
+    {
+        public static Material skybox { get; set; }
+    }
+
+    /// <summary>
+    /// Vertices, normals and triangles; the bounds follow the vertices.
+    /// </summary>
+    public class Mesh : Object
+    {
+        private Vector3[] verts = new Vector3[0];
+        private Vector3[] norms = new Vector3[0];
+        private int[] tris = new int[0];
+
+        public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
+        public Vector3[] normals { get => (Vector3[])norms.Clone(); set => norms = (Vector3[])value.Clone(); }
+        public int[] triangles { get => (int[])tris.Clone(); set => tris = (int[])value.Clone(); }
+
+        public Bounds bounds
+        {
+            get
+            {
+                if (verts.Length == 0)
+                    return new Bounds();
+                Vector3 min = verts[0], max = verts[0];
+                foreach (var v in verts)
+                {
+                    min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
+                    max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
+                }
+                return new Bounds((min + max) * 0.5f, max - min);
+            }
+        }
+
+        /// <summary>
+        /// Each vertex normal is the normalised sum of the face normals of its triangles.
+        /// </summary>
+        public void RecalculateNormals()
+        {
+            var sums = new Vector3[verts.Length];
+            for (int i = 0; i + 2 < tris.Length; i += 3)
+            {
+                Vector3 a = verts[tris[i]], b = verts[tris[i + 1]], c = verts[tris[i + 2]];
+                Vector3 u = b - a, w = c - a;
+                var n = new Vector3(u.y * w.z - u.z * w.y, u.z * w.x - u.x * w.z, u.x * w.y - u.y * w.x);
+                sums[tris[i]] += n;
+                sums[tris[i + 1]] += n;
+                sums[tris[i + 2]] += n;
+            }
+            for (int i = 0; i < sums.Length; i++)
+                sums[i] = sums[i].normalized;
+            norms = sums;
+        }
+
+        internal Mesh Copy()
+        {
+            return new Mesh { name = name, verts = verts, norms = norms, tris = tris };
+        }
+    }
+
+    /// <summary>
+    /// mesh gives this filter its own copy of the shared mesh on first use, as the engine does.
+    /// </summary>
+    public class MeshFilter : Component
+    {
+        private bool ownsMesh;
+
+        public Mesh sharedMesh { get; set; }
+
+        public Mesh mesh
+        {
+            get
+            {
+                if (!ownsMesh && sharedMesh != null)
+                {
+                    sharedMesh = sharedMesh.Copy();
+                    ownsMesh = true;
+                }
+                return sharedMesh;
+            }
+            set
+            {
+                sharedMesh = value;
+                ownsMesh = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// material gives this renderer its own copy of the shared material on first read, as the engine does.
+    /// </summary>
+    public class Renderer : Component
+    {
+        private bool ownsMaterial;
+
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+
+        public Material material
+        {
+            get
+            {
+                if (!ownsMaterial && sharedMaterial != null)
+                {
+                    sharedMaterial = new Material(sharedMaterial);
+                    ownsMaterial = true;
+                }
+                return sharedMaterial;
+            }
+            set
+            {
+                sharedMaterial = value;
+                ownsMaterial = true;
+            }
+        }
+
+        /// <summary>
+        /// True when enabled on an active object whose z is 0..farClipPlane ahead of the main camera.
+        /// </summary>
+        public bool isVisible
+        {
+            get
+            {
+                var cam = Camera.main;
+                if (!enabled || !gameObject.activeInHierarchy || cam == null)
+                    return false;
+                float ahead = transform.position.z - cam.transform.position.z;
+                return ahead >= 0 && ahead <= cam.farClipPlane;
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+
+        /// <summary>
+        /// The first enabled camera on an active object tagged "MainCamera".
+        /// </summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (var cam in FindObjectsOfType<Camera>())
+                {
+                    if (cam.enabled && cam.gameObject.activeInHierarchy && cam.CompareTag("MainCamera"))
+                        return cam;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// A ray from the camera's position through a pixel (origin bottom left), by the vertical field of view.
+        /// </summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+            float x = (2f * position.x / Screen.width - 1f) * tan * Screen.width / Screen.height;
+            float y = (2f * position.y / Screen.height - 1f) * tan;
+            var t = transform;
+            return new Ray(t.position, t.forward + t.right * x + t.up * y);
+        }
+    }
+
+    /// <summary>
+    /// Keeps its play state; nothing is drawn.
+    /// </summary>
+    public class ParticleSystem : Component
+    {
+        private float duration = 5f;
+
+        public bool isPlaying { get; private set; }
+        public MainModule main => new MainModule(this);
+
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+
+        public struct MainModule
+        {
+            private readonly ParticleSystem system;
+
+            internal MainModule(ParticleSystem system)
+            {
+                this.system = system;
+            }
+
+            public float duration { get => system.duration; set => system.duration = value; }
+        }
+    }
+}
