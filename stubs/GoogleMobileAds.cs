@@ -1,0 +1,132 @@
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): an ad loads when requested and shows when asked,
+// printing one line; a full-screen ad takes the focus from the app while it shows.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition { Bottom }
+
+    public class AdSize
+    {
+        public static readonly AdSize SmartBanner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public Builder AddTestDevice(string deviceId)
+            {
+                return this;
+            }
+
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public static class MobileAds
+    {
+        public static void Initialize(string appId)
+        {
+        }
+    }
+
+    public class BannerView
+    {
+        /// <summary>
+        /// Raised when the player taps the banner, which no command here does.
+        /// </summary>
+        public event EventHandler<EventArgs> OnAdOpening { add { } remove { } }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Console.WriteLine("Ad shown: banner (AdMob)");
+        }
+
+        public void Destroy()
+        {
+        }
+    }
+
+    public class InterstitialAd
+    {
+        public event EventHandler<EventArgs> OnAdOpening;
+        private bool loaded;
+
+        public InterstitialAd(string adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            UnityEngine.Application.SendFocus(false);
+            Console.WriteLine("Ad shown: interstitial (AdMob)");
+            UnityEngine.Application.SendFocus(true);
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<Reward> OnAdRewarded;
+        private bool loaded;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            UnityEngine.Application.SendFocus(false);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            Console.WriteLine("Ad shown: rewarded video (AdMob)");
+            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            UnityEngine.Application.SendFocus(true);
+        }
+    }
+}
