@@ -114,7 +114,7 @@ public class AudioController : MonoBehaviour
     /// Uses unscaled time so fades still run while the game is paused; fadeSpeed 2 finishes in
     /// about half a second.
     /// </summary>
-    public IEnumerator FadeMusic(AudioSource aSource, float from, float to, float fadeSpeed, Action action)
+    public IEnumerator FadeMusic(AudioSource aSource, float from, float to, float fadeSpeed, Action action = null)
     {
         float t = 0f;
         // The last step may push t past 1, but Lerp clamps so the volume lands exactly on the

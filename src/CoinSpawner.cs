@@ -27,6 +27,7 @@ public class CoinSpawner : CollectableSpawner
             {
                 Vector3 spawnPos = SpawnPoint;
                 GameObject coin = ObjectPool.Spawn(coinPrefab, spawnPos);
+                coin.transform.SetParent(transform);
                 PlayAnimation(coin);
                 coinsCount++;
                 // coin spawned

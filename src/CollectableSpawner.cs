@@ -13,6 +13,7 @@ public class CollectableSpawner : MonoBehaviour
     protected virtual void Awake()
     {
         player = GameObject.FindWithTag("Player").transform;
+        player.GetComponent<OriginReset>().OriginReseting += transform.Reset;
         // The first child of the Obstacles object sets the spawn height.
         obstacle = GameObject.FindWithTag("Obstacles").transform.GetChild(0);
     }

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-[AttributeUsage(AttributeTargets.Field)]
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)]
 public class EnumActionAttribute : PropertyAttribute
 {
     public Type enumType;

@@ -31,6 +31,7 @@ public class ObstaclesController : MonoBehaviour
         shuffler = GetComponent<IShuffler>();
         shuffler.Shuffle();
         GetComponent<ObstaclesVisibilityController>().NoLongerVisible += () => { StartCoroutine(Change()); };
+        player.GetComponent<OriginReset>().OriginReseting += transform.Reset;
     }
 
     /// <summary>

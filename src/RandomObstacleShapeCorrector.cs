@@ -26,12 +26,12 @@ public class RandomObstacleShapeCorrector : MonoBehaviour
     {
         // Waits for the other random obstacle to finish its own CreateShape in this frame.
         yield return waitForEndOfFrame;
-        // Takes the first cell that is empty on the other wall and fills it here, so the two walls
-        // never leave a hole in the same cell. This needs at least one empty cell there.
-        var otherRandomObstacleInactivePosition = gridPoints.Except(GetValidPoints(otherRandomObstacle)).ToList();
+        // Takes the first cell that is empty on both walls and fills it here, so the two walls
+        // differ there. A cell already filled here would hold two cubes and the wall could not fit.
+        var otherRandomObstacleInactivePosition = gridPoints.Except(GetValidPoints(otherRandomObstacle)).Except(GetValidPoints(transform)).ToList();
         var myInactiveChild = GetInactiveChild(transform);
-        // Nothing is changed when every child is already active.
-        if (myInactiveChild)
+        // Nothing is changed when every child is already active or no such cell is left.
+        if (myInactiveChild && otherRandomObstacleInactivePosition.Count > 0)
         {
             myInactiveChild.transform.localPosition = otherRandomObstacleInactivePosition[0];
             myInactiveChild.SetActive(true);

@@ -101,7 +101,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                    if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
             var c = Attach(type);
             Engine.Sync(this);
             return c;

@@ -1,0 +1,5 @@
+public enum AdProvider
+{
+    UnityAds,
+    AdMob
+}

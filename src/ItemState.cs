@@ -1,0 +1,5 @@
+public enum ItemState
+{
+    Locked,
+    Unlocked
+}

@@ -1,0 +1,5 @@
+public enum SlideDirection
+{
+    Up,
+    Down
+}

@@ -1,0 +1,5 @@
+public enum Toggle
+{
+    Off,
+    On
+}
