@@ -54,7 +54,7 @@ namespace UnityEngine
     /// <summary>Kept in a file (one key=type:value a line) so that settings and progress outlive a restart.</summary>
     public static class PlayerPrefs
     {
-        private static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "cube-runner", "playerprefs.txt");
+        private static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "cube-runner", "playerprefs.txt");
         private static Dictionary<string, string> prefs;
 
         /// <summary>Host-facing: where the prefs are kept; setting it drops the loaded values.</summary>
@@ -199,7 +199,7 @@ namespace UnityEngine
         /// <summary>Text from Resources/PATH.* beside the program; art types come back blank, named by the path, when a file of that name exists.</summary>
         public static T Load<T>(string path) where T : Object
         {
-            var full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            var full = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('\\', '/'));
             var dir = Path.GetDirectoryName(full);
             var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault() : null;
             if (file == null) return null;

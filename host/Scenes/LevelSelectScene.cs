@@ -1,0 +1,10 @@
+/// <summary>
+/// The LevelSelect scene.
+/// </summary>
+public static class LevelSelectScene
+{
+    public static void Build()
+    {
+        SceneKit.Navigator();
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The LocationSelect scene.
+/// </summary>
+public static class LocationSelectScene
+{
+    public static void Build()
+    {
+        SceneKit.Navigator();
+    }
+}
