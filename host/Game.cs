@@ -51,8 +51,9 @@ public class Game
                 else Console.WriteLine("Say point X Y");
                 break;
             case "screen":
-                if (Numbers(words, out var s)) Screen.SetResolution((int)s[0], (int)s[1], true);
-                else Console.WriteLine("Say screen W H");
+                if (!Numbers(words, out var s)) Console.WriteLine("Say screen W H");
+                else if (s[0] > s[1] && Screen.orientation == ScreenOrientation.Portrait) Console.WriteLine("The screen stays upright (portrait)");
+                else Screen.SetResolution((int)s[0], (int)s[1], true);
                 break;
             case "wait":
                 if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) Frames((int)Math.Round(seconds * 60));
@@ -182,6 +183,8 @@ public class Game
             return IsOpen(b) ? shown : shown + " (locked)";
         });
         Console.WriteLine("Buttons: " + (buttons.Any() ? string.Join(", ", buttons) : "none"));
+        foreach (var grid in Object.FindObjectsOfType<GridLayoutGroup>())
+            Console.WriteLine($"{grid.name} layout: {(grid.constraint == GridLayoutGroup.Constraint.Flexible ? "flexible" : grid.constraintCount + (grid.constraint == GridLayoutGroup.Constraint.FixedColumnCount ? " columns" : " rows"))}");
 
         var camera = Camera.main;
         if (camera)
@@ -199,6 +202,16 @@ public class Game
             Console.WriteLine(deformer.name + ": " + (dent < 0.005f ? "smooth" : $"dented {dent:F2}"));
         }
 
+        foreach (var dressed in Object.FindObjectsOfType<MaterialController>())
+        {
+            var materials = dressed.GetComponentsInChildren<Renderer>(true).Select(r => r.sharedMaterial).Where(m => m).ToList();
+            var names = materials.Select(m => m.mainTexture ? m.mainTexture.name
+                : Enum.GetValues(typeof(MyColors)).Cast<MyColors>().Where(c => MaterialPool.GetColor(c) == m.color).Select(c => c.ToString()).FirstOrDefault() ?? "plain");
+            Console.WriteLine($"{dressed.name} wears: {(materials.Any() ? string.Join(", ", names.Distinct()) : "nothing")}"
+                + (materials.Any(m => m.GetFloat("_EffectAmount") > 0) ? " (greyed)" : ""));
+        }
+
         LevelLook.Print();
+        LevelPickups.Print();
     }
 }

@@ -1,0 +1,91 @@
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+public class SelectTests
+{
+    [Fact]
+    public void LevelSelectStartsAnOpenLevelFollowsTheScreenAndLeadsBack()
+    {
+        using var play = new Play();
+        var select = play.Run("wait 2", "click Classic", "look", "screen 1920 1080", "look", "click Back", "look");
+        Assert.Contains("Level1 \"1\", Level2 \"2\" (locked)", select);
+        Assert.Contains("Grid layout: 2 columns", select);
+        Assert.Contains("Grid layout: 2 rows", select);
+        Assert.Contains("Scene: MainMenu", select);
+        Assert.Contains("Scene loaded: Level1", play.Run("click Classic", "click 1"));
+    }
+
+    [Fact]
+    public void ALockedLevelDoesNothingUntilTheLevelBeforeIsWon()
+    {
+        using var play = new Play();
+        var locked = play.Run("wait 2", "click Classic", "click Level2", "look");
+        Assert.Contains("Button \"Level2\" is locked", locked);
+        Assert.Contains("Scene: LevelSelect", locked);
+
+        PlayerPrefs.SetInt("LevelUnlocked2", 1);
+        play.Restart();
+        var open = play.Run("wait 2", "click Classic", "look", "click Level2");
+        Assert.Contains("Level2 \"2\", Level3 \"3\" (locked)", open);
+        Assert.Contains("Scene loaded: Level2", open);
+    }
+
+    [Fact]
+    public void PagesSlideButNotPastEitherEnd()
+    {
+        using var play = new Play();
+        var first = play.Run("wait 2", "click Classic", "click Left", "look");
+        Assert.Contains("Sound: Wrong", first);
+        Assert.Contains("Texts: ● | ○", first);
+        Assert.Contains("Level1 \"1\"", first);
+
+        var second = play.Run("click Right", "look", "click Right", "look");
+        Assert.Contains("Sound: Select3", second);
+        Assert.Contains("Sound: Wrong", second);
+        Assert.DoesNotContain("Level1 \"1\"", second);
+        Assert.Contains("Texts: ○ | ●\nButtons: Level9 \"9\" (locked)", second.Substring(second.LastIndexOf("Texts")).Replace("\r", ""));
+
+        Assert.Contains("Texts: ● | ○\nButtons: Level1", play.Run("click Left", "look").Replace("\r", ""));
+    }
+
+    [Fact]
+    public void LocationSelectMarksTheChosenLocationAndLeadsBack()
+    {
+        using var play = new Play();
+        var choose = play.Run("wait 2", "click Location", "look", "click Right", "click Wood", "look", "click Back", "look");
+        Assert.Contains("Concrete \"✓ CONCRETE\" (locked)", choose);
+        Assert.Contains("Wood \"✓ WOOD\" (locked)", choose);
+        Assert.Contains("Scene: MainMenu", choose);
+        Assert.Equal(1, PlayerPrefs.GetInt(DataHelper.LocationIndexKey));
+
+        play.Run("click Classic", "click 1");
+        Assert.Equal("Wood", Object.FindObjectOfType<LocationGridController>().GetComponentInChildren<Renderer>().sharedMaterial.name);
+        Assert.Equal("Wood Skybox", RenderSettings.skybox.name);
+    }
+
+    [Fact]
+    public void TheChosenLocationIsKeptAcrossARestart()
+    {
+        using var play = new Play();
+        PlayerPrefs.SetInt(DataHelper.LocationIndexKey, 1);
+        play.Restart();
+        var kept = play.Run("wait 2", "click Location", "wait 1", "look", "click Left", "click Concrete", "look");
+        Assert.Contains("Wood \"✓ WOOD\" (locked)", kept);
+        Assert.Contains("Concrete \"✓ CONCRETE\" (locked)", kept);
+        Assert.Equal(0, PlayerPrefs.GetInt(DataHelper.LocationIndexKey, 1));
+    }
+
+    [Fact]
+    public void EachArcadeModeStartsItsScene()
+    {
+        using var play = new Play();
+        Assert.Contains("Scene: MainMenu", play.Run("wait 2", "click Arcade", "click Back", "look"));
+        foreach (var mode in new[] { PlayMode.Casual, PlayMode.Double, PlayMode.Rotate, PlayMode.Switch })
+        {
+            play.Restart();
+            Assert.Contains("Scene loaded: Arcade" + ((int)mode + 1), play.Run("wait 2", "click Arcade", "click " + mode));
+            Assert.Equal(mode, ArcadeSelect.PlayMode);
+        }
+    }
+}
