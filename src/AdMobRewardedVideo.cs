@@ -25,7 +25,7 @@ public class AdMobRewardedVideo {
         }
     }
 
-    private void RequestRewardedVideo() {
+    public void RequestRewardedVideo() {
         var request = new AdRequest.Builder().AddTestDevice(AdMobBanner.DeviceId).Build();
         this.rewardBasedVideo.LoadAd(request, adUnitId);
     }

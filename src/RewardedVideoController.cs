@@ -13,19 +13,19 @@ public class RewardedVideoController : MonoBehaviour {
     private static AdProvider previousAdProvider = AdProvider.UnityAds;
 
     private UnityAdsRewardedVideo unityVideoAd;
-    private AdMobRewardedVideo adMobVideoAd;
+    private static AdMobRewardedVideo adMobVideoAd;
 
     bool isAdFinished;
 
     private void Start() {
         unityVideoAd = new UnityAdsRewardedVideo();
-        adMobVideoAd = new AdMobRewardedVideo();
+        if (adMobVideoAd == null) adMobVideoAd = new AdMobRewardedVideo();
     }
 
     private void OnApplicationFocus(bool focus) {
         if (focus && isAdFinished) {
             isAdFinished = false;
-            adMobVideoAd = new AdMobRewardedVideo();
+            adMobVideoAd.RequestRewardedVideo();
             RewardPlayer();
         }
     }
@@ -44,9 +44,9 @@ public class RewardedVideoController : MonoBehaviour {
 
         if (unityVideoAd.IsLoaded && adMobVideoAd.IsLoaded) {
             if (previousAdProvider == AdProvider.UnityAds) {
-                ShowUnityAds();
-            } else {
                 ShowAdmob();
+            } else {
+                ShowUnityAds();
             }
         } else if (unityVideoAd.IsLoaded) {
             ShowUnityAds();

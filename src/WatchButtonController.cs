@@ -55,11 +55,10 @@ public class WatchButtonController : MonoBehaviour
         {
             SavedTime = DateTime.UtcNow;
         }
-        else if (WatchCount >= maxWatchCount)
+        if (++WatchCount >= maxWatchCount)
         {
             Disable();
         }
-        WatchCount++;
     }
 
     private void Disable()

@@ -4,7 +4,8 @@ using static SceneKit;
 
 /// <summary>
 /// The main menu: the modes and screens, the settings panel (music, sound, orientation, language,
-/// credits), sign-in, leaderboards, removing ads, the coins, and the cube that dents when pressed.
+/// credits), sign-in, leaderboards, the coins with the more coins panel (a video, a social button,
+/// removing ads) and its banner, and the cube that dents when pressed.
 /// </summary>
 public static class MainMenuScene
 {
@@ -34,16 +35,10 @@ public static class MainMenuScene
         MakeButton(canvas, "Location", "Location", navigator.GoToLocationSelect);
         MakeButton(canvas, "Leaderboards", "Leaderboards", () => sound.PlaySound("Select"), playGames.ShowAllLeaderboards);
 
-        var loading = MakeText(canvas, "Loading", "Loading").gameObject;
-        loading.SetActive(false);
+        var loading = Loading(canvas);
         var signIn = Ui("SignIn", canvas, typeof(ButtonToggle), typeof(SignInButton));
         signIn.GetComponent<SignInButton>().Set("loadingScreen", loading);
         MakeButton(signIn.transform, "Sign In", "Sign In", () => sound.PlaySound("Select")).gameObject.AddComponent<ButtonAnimation>();
-
-        var removeAds = MakeButton(canvas, "RemoveAds", "Remove Ads").gameObject;
-        var price = MakeText(removeAds.transform, "Price", "", false).gameObject.AddComponent<PriceSetter>();
-        removeAds.AddComponent<RemoveAds>().Set("buttonToggle", removeAds.AddComponent<ButtonToggle>())
-            .Set("coinsController", coins).Set("priceSetter", price);
 
         var toggler = MakeButton(canvas, "Settings", "Settings").gameObject.AddComponent<PanelToggler>();
         toggler.GetComponent<Button>().onClick.AddListener(toggler.OpenPanel);
@@ -52,7 +47,55 @@ public static class MainMenuScene
         var settings = Settings(canvas, overlay.GetComponent<PanelToggle>(), menu, sound);
         toggler.Set("panel", settings);
         MakeButton(settings.transform, "Close", "Close", toggler.ClosePanel);
-        menu.Set("panels", new[] { settings });
+
+        var banner = Ui("Banner", canvas, typeof(AdMobBanner)).GetComponent<AdMobBanner>();
+        var coinsToggler = MakeButton(canvas, "MoreCoins", "More Coins").gameObject.AddComponent<PanelToggler>();
+        coinsToggler.GetComponent<Button>().onClick.AddListener(coinsToggler.OpenPanel);
+        coinsToggler.GetComponent<Button>().onClick.AddListener(banner.LoadAd);
+        var moreCoins = MoreCoins(canvas, overlay.GetComponent<PanelToggle>(), coins, loading);
+        coinsToggler.Set("panel", moreCoins);
+        MakeButton(moreCoins.transform, "Close", "Close", coinsToggler.ClosePanel);
+        menu.Set("panels", new[] { settings, moreCoins });
+    }
+
+    /// <summary>
+    /// The loading screen, off: its label and the nine squares of the loading animation.
+    /// </summary>
+    private static GameObject Loading(Transform canvas)
+    {
+        var loading = Ui("LoadingScreen", canvas);
+        loading.SetActive(false);
+        MakeText(loading.transform, "Loading", "Loading");
+        var squares = Ui("LoadingAnimation", loading.transform, typeof(LoadingAnimation)).transform;
+        for (int i = 0; i < 9; i++)
+            Ui("Square" + i, squares, typeof(Image), typeof(LoadingAnimationElement));
+        return loading;
+    }
+
+    /// <summary>
+    /// The more coins panel, closed: a rewarded video, a social button and removing ads for coins.
+    /// </summary>
+    private static GameObject MoreCoins(Transform canvas, PanelToggle overlay, CoinController coins, GameObject loading)
+    {
+        var panel = Ui("MoreCoinsPanel", canvas, typeof(PanelAnimation), typeof(MoreCoinsPanel), typeof(RewardedVideoController));
+        panel.SetActive(false);
+        panel.GetComponent<PanelAnimation>().Set("panel", overlay);
+        var moreCoins = panel.GetComponent<MoreCoinsPanel>().Set("coinController", coins);
+        var rewarded = panel.GetComponent<RewardedVideoController>();
+
+        var watch = MakeButton(panel.transform, "Watch", "Watch", rewarded.Watch).gameObject;
+        var watchButton = watch.AddComponent<WatchButtonController>().Set("label", watch.GetComponentInChildren<Text>(true));
+        rewarded.Set("loadingScreen", loading).Set("moreCoins", moreCoins).Set("watchButton", watchButton);
+
+        var social = MakeButton(panel.transform, "Follow", "Follow Us", () => moreCoins.AddCoinsWithoutDelay(50)).gameObject;
+        social.AddComponent<ButtonToggle>();
+        social.AddComponent<SocialMoreCoinsButton>().Set("index", 0);
+
+        var removeAds = MakeButton(panel.transform, "RemoveAds", "Remove Ads").gameObject;
+        var price = MakeText(removeAds.transform, "Price", "", false).gameObject.AddComponent<PriceSetter>();
+        removeAds.AddComponent<RemoveAds>().Set("buttonToggle", removeAds.AddComponent<ButtonToggle>())
+            .Set("moreCoinsPanel", moreCoins).Set("priceSetter", price);
+        return panel;
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public static class SplashScene
         ("Menu", 60), ("Tilt_Intro", 8), ("Tilt_Loop", 60), ("City_Intro", 8), ("City_Loop", 60),
         ("Select", 1), ("Select2", 1), ("Select3", 1), ("Panel", 1), ("Back", 1), ("Toggle", 1), ("Wrong", 1),
         ("Coins", 1), ("Coin", 1), ("UI Cube", 1), ("Fit", 1), ("Hit", 1), ("Rotation", 1), ("Switch", 1), ("Swap", 1),
-        ("Change Shape", 1), ("Change Shape 2", 1), ("Collectible Spawned", 1)
+        ("Change Shape", 1), ("Change Shape 2", 1), ("Collectible Spawned", 1), ("Collectible", 1)
     };
 
     public static void Build()
