@@ -5,7 +5,8 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The part of "look" that a level adds: the player's lane, row and shape and the next wall's holes.
+/// The part of "look" that a level adds: the hint, the player's lane, row and shapes, whether a turn
+/// is running, and the nearest walls ahead with their holes. Lanes are -1, 0, 1 from left to right.
 /// Prints nothing outside a level.
 /// </summary>
 public static class LevelLook
@@ -16,18 +17,36 @@ public static class LevelLook
         if (!player)
             return;
 
+        var hint = Object.FindObjectOfType<TutorialController>()?.GetComponentsInChildren<UnityEngine.UI.Image>().Select(i => i.name);
+        if (hint != null && hint.Any())
+            Console.WriteLine("Hint: " + string.Join(", ", hint));
+
+        if (Object.FindObjectsOfType<RippleEffect>().Any(r => r.enabled))
+            Console.WriteLine("Screen ripples");
         var position = player.transform.position;
-        Console.WriteLine($"Player: lane {Mathf.RoundToInt(position.x / PlayerController.XMoveDistance)}, row {Mathf.RoundToInt(position.y / PlayerController.YMoveDistance)}");
+        bool turning = Object.FindObjectsOfType<PlayerRotator>().Any(r => !r.IsRotationCompleted);
+        Console.WriteLine($"Player: lane {Lane(position)}, row {Row(position)}, z {position.z:F0}{(turning ? ", turning" : "")}");
+        foreach (var shape in Object.FindObjectsOfType<PlayerShapeGenerator>().OrderBy(s => s.transform.position.x))
+            Console.WriteLine($"Shape {shape.name} in lane {Lane(shape.transform.position)}: {Cells(shape.transform.GetActiveChildrenRoundedLocalPosition())}");
 
-        foreach (var shape in Object.FindObjectsOfType<PlayerShapeGenerator>())
-            Console.WriteLine("Shape: " + Cells(shape.transform.GetActiveChildrenRoundedLocalPosition()));
-
-        var wall = Object.FindObjectsOfType<ObstacleGenerator>()
-            .Where(w => w.transform.position.z > position.z)
-            .OrderBy(w => w.transform.position.z).FirstOrDefault();
-        if (wall)
-            Console.WriteLine($"Next wall: {wall.transform.position.z - position.z:F0} ahead, holes " + Cells(wall.transform.GetInactiveChildrenLocalPosition().Select(c => c.Round()).ToList()));
+        var fitAnimation = Object.FindObjectOfType<ObstacleFitAnimation>();
+        if (!fitAnimation)
+            return;
+        var color = fitAnimation.GetComponentInChildren<Renderer>(true).sharedMaterial.color;
+        var walls = Object.FindObjectsOfType<ShapeGenerator>().Where(w => !(w is PlayerShapeGenerator) && w.transform.position.z > position.z).ToList();
+        float z = walls.Count > 0 ? walls.Min(w => w.transform.position.z) : 0;
+        Console.WriteLine($"Walls {(color.g > color.r ? "green" : "red")}, " + (walls.Count > 0 ? $"next {z - position.z:F0} ahead:" : "none ahead"));
+        foreach (var wall in walls.Where(w => w.transform.position.z == z).OrderByDescending(w => Row(w.transform.position)).ThenBy(w => w.transform.position.x))
+        {
+            var holes = MyGrid.GetGridPoints(1).Except(wall.transform.GetActiveChildrenRoundedLocalPosition()).ToList();
+            if (holes.Count > 0)
+                Console.WriteLine($"  lane {Lane(wall.transform.position)}, row {Row(wall.transform.position)}: holes {Cells(holes)}");
+        }
     }
+
+    private static int Lane(Vector3 position) => Mathf.RoundToInt(position.x / PlayerController.XMoveDistance);
+
+    private static int Row(Vector3 position) => Mathf.RoundToInt(position.y / PlayerController.YMoveDistance);
 
     /// <summary>
     /// The 3x3 cells (-1..1) as rows from top to bottom, '#' where a cell is listed.

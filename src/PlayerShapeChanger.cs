@@ -32,6 +32,8 @@ public class PlayerShapeChanger : MonoBehaviour, ICorrector
         playerRotator = GetComponentInParent<PlayerRotator>();
         obstacle.GetComponent<IRandomGenerator>().ShapeCreated += () => { isCorrected = false; };
         GetComponentInParent<PlayerController>().Click += ChangeShape;
+        // Walls passed without a change are rebuilt as well, or they would change in sight at the next tap.
+        ObstaclesVisibilityController.Instance.NoLongerVisible += () => { if (!isCorrected) OnShapeCorrected(); };
         // The first obstacles are built against the starting shape.
         OnShapeCorrected();
     }
