@@ -77,7 +77,7 @@ public class InterstitialAdController : MonoBehaviour {
         adCount++;
 
         if (unityInterstitial.IsLoaded && admobInterstitial.IsLoaded) {
-            if (previousAdProvider == AdProvider.UnityAds) {
+            if (previousAdProvider == AdProvider.AdMob) {
                 ShowUnityAds();
             } else {
                 ShowAdMob();

@@ -112,12 +112,13 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// In Arcade the first hit stops the player; in Classic the run goes on
+    /// In Arcade the first hit stops the player and may show an interstitial; in Classic the run goes on
     /// </summary>
     private void EndRun()
     {
         enabled = false;
         gameOverPanel.SetActive(true);
+        FindObjectOfType<InterstitialAdController>().ShowAd();
     }
 
     private void EndTutorial()
