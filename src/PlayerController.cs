@@ -42,6 +42,10 @@ public class PlayerController : MonoBehaviour
     private int row;
     private int rows = 1;
     private Vector3 pressPosition;
+    /// <summary>
+    /// The tap hint's circle, found only while the tap tutorial shows it; each tap closes it in.
+    /// </summary>
+    private FadeAnimation tapCircle;
 
     /// <summary>
     /// This event is triggered by a tap
@@ -65,6 +69,11 @@ public class PlayerController : MonoBehaviour
         if (tutorial)
         {
             collisionDetector.Fit += EndTutorial;
+            tapCircle = tutorial.GetComponentInChildren<FadeAnimation>();
+            if (tapCircle)
+            {
+                Click += tapCircle.PlayReverse;
+            }
         }
         if (DataHelper.GameMode == GameMode.Arcade)
         {
@@ -124,6 +133,10 @@ public class PlayerController : MonoBehaviour
     private void EndTutorial()
     {
         GetComponent<CollisionDetector>().Fit -= EndTutorial;
+        if (tapCircle)
+        {
+            Click -= tapCircle.PlayReverse;
+        }
         tutorial.IsSwipeTutorial = tutorial.IsSwipeUpTutorial = tutorial.IsTapTutorial = false;
     }
 

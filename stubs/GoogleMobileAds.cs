@@ -37,6 +37,7 @@ namespace GoogleMobileAds.Api
     {
         public static void Initialize(string appId)
         {
+            Console.WriteLine("Mobile ads initialised: " + appId);
         }
     }
 

@@ -75,7 +75,7 @@ public static class LevelPickups
         var rateUs = MakeText(prompt.transform, "RateUs", "Enjoying the game? Rate us!").gameObject;
         var thanks = MakeText(prompt.transform, "ThankYou", "Thank you!").gameObject;
         thanks.SetActive(false);
-        var rateButton = MakeButton(prompt.transform, "Rate", "Rate", rate.Rate);
+        var rateButton = MakeButton(prompt.transform, "Rate", "Rate", rate.Rate, () => prompt.GetComponent<SlideAnimation>().Slide(SlideDirection.Down));
         rateButton.gameObject.AddComponent<ButtonToggle>();
         MakeButton(prompt.transform, "Close", "Close", rate.Close);
         prompt.SetActive(false);

@@ -174,7 +174,7 @@ public static class LevelScene
             return go;
         }
         tutorial.Set("pointerHolder", holder).Set("hand", hand).Set("horizontalArrow", Hidden("Swipe Arrow"))
-            .Set("verticalArrow", Hidden("Swipe Up Arrow")).Set("circle", Hidden("Tap Circle"));
+            .Set("verticalArrow", Hidden("Swipe Up Arrow")).Set("circle", Hidden("Tap Circle").AddComponent<FadeAnimation>().gameObject);
         return tutorial;
     }
 
