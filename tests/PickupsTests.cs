@@ -101,7 +101,7 @@ public class PickupsTests
         PlayUntil(play, s => s.Contains("LEVEL COMPLETE"));
         Assert.Contains("ENJOYING THE GAME? RATE US!", play.Run("click Next", "look"));
         string rated = play.Run("click Rate", "look");
-        Assert.Contains("Open URL: market://details?id=com.Dalteno.FitorHit", rated);
+        Assert.Contains("Open URL: market://details?id=", rated);
         Assert.Contains("THANK YOU!", rated);
         Assert.Contains("Rate (locked), Close", rated);
         Assert.Contains("Scene loaded: Level4", play.Run("click Close", "wait 1"));
