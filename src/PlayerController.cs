@@ -41,7 +41,10 @@ public class PlayerController : MonoBehaviour
     private int lane = 1;
     private int row;
     private int rows = 1;
-    private Vector3 pressPosition;
+    /// <summary>
+    /// Null while paused, so a press begun under the pause panel is not read after Resume.
+    /// </summary>
+    private Vector3? pressPosition;
     /// <summary>
     /// The tap hint's circle, found only while the tap tutorial shows it; each tap closes it in.
     /// </summary>
@@ -97,15 +100,20 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private void ReadInput()
     {
+        if (Time.timeScale == 0)
+        {
+            pressPosition = null;
+            return;
+        }
         if (Input.GetMouseButtonDown(0))
         {
             pressPosition = Input.mousePosition;
         }
-        if (!Input.GetMouseButtonUp(0))
+        if (pressPosition == null || !Input.GetMouseButtonUp(0))
         {
             return;
         }
-        var move = Input.mousePosition - pressPosition;
+        var move = Input.mousePosition - pressPosition.Value;
         if (move.magnitude < swipeThreshold * Screen.height)
         {
             OnClick();

@@ -48,8 +48,8 @@ public class PlayerShapeChanger : MonoBehaviour, ICorrector
             return;
         }
         isCorrected = true;
-        // With a rotator the holes are turned back by a random angle, so the shape still needs
-        // turning to fit.
+        // With a rotator the shape is the holes turned back by a random angle of Rotation.Angles
+        // (0 included), so it may or may not need turning to fit.
         var angle = playerRotator ? Rotation.Angles[UnityEngine.Random.Range(0, Rotation.Angles.Length)] : 0;
         var holes = gridPoints.Except(obstacle.GetActiveChildrenRoundedLocalPosition()).ToList();
         shapeGenerator.SetShape(gridPoints.Where(cell => holes.Contains(Rotation.Rotate(cell, angle).Round())).ToList());

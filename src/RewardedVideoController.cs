@@ -19,7 +19,9 @@ public class RewardedVideoController : MonoBehaviour {
 
     private void Start() {
         unityVideoAd = new UnityAdsRewardedVideo();
-        if (adMobVideoAd == null) adMobVideoAd = new AdMobRewardedVideo();
+        if (adMobVideoAd == null) {
+            adMobVideoAd = new AdMobRewardedVideo();
+        }
     }
 
     private void OnApplicationFocus(bool focus) {
@@ -43,10 +45,10 @@ public class RewardedVideoController : MonoBehaviour {
         }
 
         if (unityVideoAd.IsLoaded && adMobVideoAd.IsLoaded) {
-            if (previousAdProvider == AdProvider.UnityAds) {
-                ShowAdmob();
-            } else {
+            if (previousAdProvider == AdProvider.AdMob) {
                 ShowUnityAds();
+            } else {
+                ShowAdmob();
             }
         } else if (unityVideoAd.IsLoaded) {
             ShowUnityAds();

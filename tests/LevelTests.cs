@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -68,12 +69,17 @@ public class LevelTests
     public void RotateLevelHitsWhileATurnRunsAtTheWallAndFitsAfterTheRightTaps()
     {
         using var play = Level(3);
-        int taps = Taps(play.Run("wait 0", "look"));
-        Tap(play, taps);
-        // One more tap, clicked a few frames before the wall: its turn is still running there.
-        var hit = play.Run(System.FormattableString.Invariant($"wait {(126 - 36 * taps) / 60f}"), "tap");
+        Tap(play, Taps(play.Run("wait 0", "look")));
+        // One more tap, timed from the wall's distance so that the wall is checked (1 ahead) in the
+        // middle of its turn, which starts when the press is let go and lasts 10 frames.
+        var player = Object.FindObjectOfType<PlayerController>();
+        bool turning = false;
+        player.GetComponent<CollisionDetector>().Hit += () => turning = !Object.FindObjectOfType<PlayerRotator>().IsRotationCompleted;
+        float frames = (GameObject.FindWithTag("Obstacles").transform.GetChild(0).position.z - 1 - player.transform.position.z) / player.ForwardSpeed * 60;
+        var hit = play.Run(System.FormattableString.Invariant($"wait {(frames - Game.SettleFrames - Game.HoldFrames - 6) / 60}"), "tap");
         Assert.Contains("Sound: Hit", hit);
         Assert.DoesNotContain("Sound: Fit", hit);
+        Assert.True(turning);
 
         Tap(play, Taps(play.Run("wait 1.5", "look")));
         Assert.Contains("Sound: Fit", play.Run("wait 3"));
@@ -109,16 +115,17 @@ public class LevelTests
     }
 
     [Fact]
-    public void PauseStopsTimeAndMusicUntilResume()
+    public void PauseStopsTimeMusicAndInputUntilResume()
     {
         using var play = Level(1);
         play.Run("wait 0", "swipe left", "wait 3", "click Pause");
         var z = Regex.Match(play.Run("look"), @"z \d+").Value;
-        var paused = play.Run("wait 2", "look");
+        var paused = play.Run("swipe right", "wait 2", "look");
         Assert.Contains(z, paused);
         Assert.DoesNotContain("Music:", paused);
         var resumed = play.Run("click Resume", "wait 1", "look");
         Assert.DoesNotContain(z, resumed);
+        Assert.Contains("Player: lane -1", resumed);
         Assert.Matches("Music: \\w+_Loop", resumed);
     }
 
