@@ -29,8 +29,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public static class MobileAds
@@ -126,7 +124,7 @@ namespace GoogleMobileAds.Api
             UnityEngine.Application.SendFocus(false);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             Console.WriteLine("Ad shown: rewarded video (AdMob)");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             UnityEngine.Application.SendFocus(true);
         }
     }

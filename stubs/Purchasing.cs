@@ -61,7 +61,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new Product(new ProductDefinition(id, type)));
+            products.Add(new Product(new ProductDefinition(id)));
             return this;
         }
     }
@@ -70,18 +70,15 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
 
-        public ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id)
         {
             this.id = storeSpecificId = id;
-            this.type = type;
         }
     }
 
     public class ProductMetadata
     {
-        public string localizedPriceString { get; } = "$0.99";
         public decimal localizedPrice { get; } = 0.99m;
         public string isoCurrencyCode { get; } = "USD";
     }

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => Engine.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Instantiate(original, null, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Instantiate(original, parent, true, position, rotation);
 
         internal Object CloneObject() { var o = (Object)MemberwiseClone(); o.objectName = objectName + "(Clone)"; return o; }
@@ -90,7 +88,6 @@ namespace UnityEngine
             Engine.Sync(this);
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
@@ -200,13 +197,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.stack.Contains(routine))) c.done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in Engine.coroutines.Where(c => c.owner == this)) c.done = true;
@@ -240,8 +230,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
@@ -292,8 +280,6 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 t) => position += rotation * t;
     }
 
     public class YieldInstruction { }

@@ -84,7 +84,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v); }
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
 
         public static void Save()
         {

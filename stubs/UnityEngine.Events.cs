@@ -17,11 +17,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            calls.RemoveAll(c => c == call);
-        }
-
         public void Invoke()
         {
             foreach (var call in calls.ToArray())

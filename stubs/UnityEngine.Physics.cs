@@ -70,13 +70,6 @@ namespace UnityEngine
         protected override Bounds LocalBounds => new Bounds(center, size);
     }
 
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-
-        protected override Bounds LocalBounds => sharedMesh != null ? sharedMesh.bounds : new Bounds();
-    }
-
     public static class Physics
     {
         /// <summary>

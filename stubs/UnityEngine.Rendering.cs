@@ -48,8 +48,6 @@ namespace UnityEngine
 
         public static void SetGlobalFloat(int nameID, float value) => globalFloats[nameID] = value;
         public static void SetGlobalFloat(string name, float value) => SetGlobalFloat(PropertyToID(name), value);
-        public static float GetGlobalFloat(int nameID) => globalFloats.TryGetValue(nameID, out var v) ? v : 0f;
-        public static float GetGlobalFloat(string name) => GetGlobalFloat(PropertyToID(name));
     }
 
     /// <summary>
@@ -92,30 +90,18 @@ namespace UnityEngine
         public float GetFloat(int nameID) => floats.TryGetValue(nameID, out var v) ? v : 0f;
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public void SetColor(int nameID, Color value) => colors[nameID] = value;
-        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
         public Color GetColor(int nameID) => colors.TryGetValue(nameID, out var v) ? v : default(Color);
-        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
         public void SetTexture(int nameID, Texture value) => textures[nameID] = value;
-        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
         public Texture GetTexture(int nameID) => textures.TryGetValue(nameID, out var v) ? v : null;
-        public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
     }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
         internal Texture2D() { }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public class Sprite : Object
@@ -138,7 +124,6 @@ namespace UnityEngine
         private int[] tris = new int[0];
 
         public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
-        public Vector3[] normals { get => (Vector3[])norms.Clone(); set => norms = (Vector3[])value.Clone(); }
         public int[] triangles { get => (int[])tris.Clone(); set => tris = (int[])value.Clone(); }
 
         public Bounds bounds
@@ -262,7 +247,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
 
         /// <summary>
@@ -295,17 +279,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its play state; nothing is drawn.
+    /// Nothing is drawn; only main.duration is kept.
     /// </summary>
     public class ParticleSystem : Component
     {
         private float duration = 5f;
 
-        public bool isPlaying { get; private set; }
         public MainModule main => new MainModule(this);
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
 
         public struct MainModule
         {

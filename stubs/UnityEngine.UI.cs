@@ -56,7 +56,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -74,10 +73,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        private float fill = 1f;
-
         public Sprite sprite { get; set; }
-        public float fillAmount { get => fill; set => fill = Mathf.Clamp(value, 0f, 1f); }
     }
 
     public struct ColorBlock
