@@ -15,8 +15,11 @@ public class Game
     /// <summary>
     /// Frames run after each action so that it takes effect before the next command.
     /// </summary>
-    private const int settleFrames = 30;
-    private const int holdFrames = 5;
+    public const int SettleFrames = 30;
+    /// <summary>
+    /// Frames a press (tap, point, swipe) is held before its release frame.
+    /// </summary>
+    public const int HoldFrames = 5;
     private bool quit;
 
     public bool HasEnded { get { return quit || Application.HasQuit; } }
@@ -43,11 +46,11 @@ public class Game
         switch (words[0].ToLowerInvariant())
         {
             case "click": Click(arg); break;
-            case "tap": Press(Center, holdFrames, Vector3.zero); break;
+            case "tap": Press(Center, HoldFrames, Vector3.zero); break;
             case "swipe": Swipe(arg); break;
             case "key": Key(arg); break;
             case "point":
-                if (Numbers(words, out var p)) Press(new Vector3(p[0], p[1], 0), holdFrames, Vector3.zero);
+                if (Numbers(words, out var p)) Press(new Vector3(p[0], p[1], 0), HoldFrames, Vector3.zero);
                 else Console.WriteLine("Say point X Y");
                 break;
             case "screen":
@@ -64,7 +67,7 @@ public class Game
             default: Console.WriteLine($"Unknown command \"{words[0]}\" (click, tap, swipe, key, point, screen, wait, look, quit)"); return;
         }
 
-        Frames(settleFrames);
+        Frames(SettleFrames);
     }
 
     private static Vector3 Center { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); } }
@@ -110,7 +113,7 @@ public class Game
         if (drag == Vector3.zero)
             Console.WriteLine("Say swipe left, right, up or down");
         else
-            Press(Center, holdFrames, drag * 0.4f);
+            Press(Center, HoldFrames, drag * 0.4f);
     }
 
     private void Key(string name)

@@ -44,9 +44,9 @@ public static class LevelLook
         }
     }
 
-    private static int Lane(Vector3 position) => Mathf.RoundToInt(position.x / PlayerController.XMoveDistance);
+    public static int Lane(Vector3 position) => Mathf.RoundToInt(position.x / PlayerController.XMoveDistance);
 
-    private static int Row(Vector3 position) => Mathf.RoundToInt(position.y / PlayerController.YMoveDistance);
+    public static int Row(Vector3 position) => Mathf.RoundToInt(position.y / PlayerController.YMoveDistance);
 
     /// <summary>
     /// The 3x3 cells (-1..1) as rows from top to bottom, '#' where a cell is listed.

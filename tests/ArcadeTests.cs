@@ -1,12 +1,10 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The arcade modes: mechanics, score, best scores, leaderboards and interstitials. Casual runs here
-/// score at most 1, as today's best and the boards outlive a Game in one process.
+/// The arcade modes: mechanics, score, best scores, leaderboards and interstitials.
 /// </summary>
 public class ArcadeTests
 {
@@ -32,22 +30,6 @@ public class ArcadeTests
         return play.Run("wait 4", "look");
     }
 
-    private static string Printed(System.Action action)
-    {
-        var console = System.Console.Out;
-        var output = new System.IO.StringWriter();
-        System.Console.SetOut(output);
-        action();
-        System.Console.SetOut(console);
-        return output.ToString();
-    }
-
-    private static void ResetAds()
-    {
-        foreach (var (field, value) in new (string, object)[] { ("timer", 0f), ("adCount", 0), ("previousAdProvider", AdProvider.UnityAds) })
-            typeof(InterstitialAdController).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-    }
-
     [Theory]
     [InlineData("Casual", "swipe left")]
     [InlineData("Double", "tap")]
@@ -61,7 +43,7 @@ public class ArcadeTests
         for (int i = 0; i < 3 && !Fits(look); i++)
             look = play.Run(action, "look");
         Assert.True(Fits(look), look);
-        Assert.Contains("Texts: 1\n", play.Run("wait 3", "look").Replace("\r", ""));
+        Assert.Contains("Texts: 1\n", play.Run("wait 3", "look"));
         play.Run("wait 1");
         var player = Object.FindObjectOfType<PlayerController>();
         Assert.True(player.ForwardSpeed > player.StartForwardSpeed);
@@ -87,7 +69,7 @@ public class ArcadeTests
         using var play = new Play();
         play.Run("wait 2", "click Sign In");
         Start(play, "Casual");
-        FitThenHit(play);
+        Assert.Contains("SCORE | 1", FitThenHit(play));
         Assert.Contains("LEADERBOARD_ID_CASUAL: Player 1", play.Run("click Leaderboards"));
         play.Run("click Restart", "wait 5");
         Assert.Equal(1, Score.TodayBestScore);
@@ -98,7 +80,6 @@ public class ArcadeTests
     public void InterstitialShowsAtAHitOnce85SecondsHavePassed()
     {
         using var play = new Play();
-        ResetAds();
         Start(play, "Casual");
         Assert.DoesNotContain("Ad shown", play.Run("wait 5"));
         Assert.Contains("Ad shown: interstitial", play.Run("wait 81", "click Restart", "wait 5"));
@@ -109,20 +90,19 @@ public class ArcadeTests
     public void InterstitialsAlternateProvidersThenThePopupShows()
     {
         using var play = new Play();
-        ResetAds();
         Start(play, "Casual");
         string shown = "";
         for (int i = 0; i < 3; i++)
         {
-            shown += Printed(() => Object.FindObjectOfType<InterstitialAdController>().ShowAdImmediately());
+            shown += play.Printed(Object.FindObjectOfType<InterstitialAdController>().ShowAdImmediately);
             Object.FindObjectOfType<MainNavigator>().RestartLevel();
             play.Run("wait 1");
         }
         var providers = Regex.Matches(shown, @"Ad shown: interstitial \(([^)]+)\)").Select(m => m.Groups[1].Value);
         Assert.Equal(new[] { "AdMob", "Unity Ads", "AdMob" }, providers);
         var ads = Object.FindObjectOfType<InterstitialAdController>();
-        Assert.Equal(2, Regex.Matches(Printed(ads.ShowAdImmediately) + Printed(ads.ShowAdImmediately), "Ad shown").Count);
-        Assert.DoesNotContain("Ad shown", Printed(ads.ShowAdImmediately));
+        Assert.Equal(2, Regex.Matches(play.Printed(ads.ShowAdImmediately) + play.Printed(ads.ShowAdImmediately), "Ad shown").Count);
+        Assert.DoesNotContain("Ad shown", play.Printed(ads.ShowAdImmediately));
         Assert.Contains("RemoveAds \"REMOVE ADS\"", play.Run("wait 2", "look"));
     }
 
@@ -130,10 +110,9 @@ public class ArcadeTests
     public void NoInterstitialOnceAdsAreRemoved()
     {
         using var play = new Play();
-        ResetAds();
         RemoveAds.NoAds = true;
         Start(play, "Casual");
-        Assert.Empty(Printed(Object.FindObjectOfType<InterstitialAdController>().ShowAdImmediately));
+        Assert.Empty(play.Printed(Object.FindObjectOfType<InterstitialAdController>().ShowAdImmediately));
         Assert.DoesNotContain("Ad shown", play.Run("wait 86", "click Restart", "wait 5"));
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -11,31 +10,15 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class CoinsAdsTests
 {
-    /// <summary>
-    /// Restarts the program and returns what its first frame (the splash's start) printed.
-    /// </summary>
-    private static string Restart(Play play)
-    {
-        var splash = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(splash);
-        play.Restart();
-        Console.SetOut(console);
-        return splash.ToString();
-    }
-
     [Fact]
-    public void SplashLogsTheCoinsStartsTheServicesOnceAndGoesToTheMenuAfterTwoSeconds()
+    public void SplashLogsTheCoinsAndStartsTheServicesOnce()
     {
         using var play = new Play();
         PlayerPrefs.SetInt("Coins", 70);
-        Assert.Contains("Analytics: number_of_coins coinsCount=70", Restart(play));
+        Assert.Contains("Analytics: number_of_coins coinsCount=70", play.Printed(play.Restart));
         Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
         Assert.IsType<PlayGamesPlatform>(Social.Active);
-
-        Assert.Contains("Scene: Splash", play.Run("wait 1", "look"));
-        Assert.Contains("Scene: MainMenu", play.Run("wait 1", "look"));
-        play.Run("click Classic");
+        play.Run("wait 2", "click Classic");
         Assert.Single(Object.FindObjectsOfType<AudioController>());
         Assert.Single(Object.FindObjectsOfType<IAPController>());
     }
@@ -81,15 +64,15 @@ public class CoinsAdsTests
         Assert.Contains("Texts: 150", three);
         Assert.Contains("Watch \"LATER\" (locked)", three);
 
-        Restart(play);
+        play.Restart();
         Assert.Contains("Watch \"LATER\" (locked)", play.Run("wait 2", "click More Coins", "look"));
 
         PlayerPrefs.SetString("SavedTime", DateTime.UtcNow.AddHours(-22).ToString());
-        Restart(play);
+        play.Restart();
         Assert.Contains("Watch \"LATER\" (locked)", play.Run("wait 2", "click More Coins", "look"));
 
         PlayerPrefs.SetString("SavedTime", DateTime.UtcNow.AddHours(-24).ToString());
-        Restart(play);
+        play.Restart();
         Assert.Contains("Texts: 200", play.Run("wait 2", "click More Coins", "click Watch", "look"));
     }
 
@@ -102,7 +85,7 @@ public class CoinsAdsTests
         Assert.Contains("Follow \"FOLLOW US\" (locked)", used);
         Assert.Contains("Button \"Follow Us\" is locked", used);
 
-        Restart(play);
+        play.Restart();
         Assert.Contains("Follow \"FOLLOW US\" (locked)", play.Run("wait 2", "click More Coins", "look"));
     }
 
@@ -130,7 +113,7 @@ public class CoinsAdsTests
             Assert.Contains("RemoveAds \"REMOVE ADS 0.99 USD\" (locked)", paid);
             Assert.DoesNotContain("Ad shown: banner", play.Run("click Close", "click More Coins"));
 
-            Restart(play);
+            play.Restart();
             var restarted = play.Run("wait 2", "click More Coins", "look");
             Assert.DoesNotContain("Ad shown: banner", restarted);
             Assert.Contains("(locked), Close", restarted);

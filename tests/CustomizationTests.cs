@@ -1,22 +1,11 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 public class CustomizationTests
 {
-    /// <summary>
-    /// The owned lists are static, loaded once per process: forget them as a new process would.
-    /// </summary>
-    private static void ForgetOwned()
-    {
-        foreach (var list in new[] { "ownedFlags", "ownedSpecial" })
-            typeof(CustomizationController).GetField(list, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
     private static Play Shop(int coins = 0)
     {
-        ForgetOwned();
         var play = new Play();
         PlayerPrefs.SetInt("Coins", coins);
         play.Run("wait 2", "click Shop", "wait 1");
@@ -33,21 +22,13 @@ public class CustomizationTests
     }
 
     [Fact]
-    public void ALockedFlagPreviewsGreyedWithItsPrice()
-    {
-        using var play = Shop();
-        var look = play.Run("click Flags", "click Japan", "look");
-        Assert.Contains("Cube wears: White, Japan (greyed)", look);
-        Assert.Contains("Unlock \"UNLOCK 100\"", look);
-    }
-
-    [Fact]
-    public void TooFewCoinsLeaveTheFlagLockedAndTheCoinsUntouched()
+    public void ALockedFlagPreviewsGreyedAndTooFewCoinsLeaveItLockedAndTheCoinsUntouched()
     {
         using var play = Shop(99);
         var output = play.Run("click Flags", "click Japan", "click Unlock", "look");
         Assert.Contains("Sound: Wrong", output);
-        Assert.Contains("Japan (greyed)", output);
+        Assert.Contains("Cube wears: White, Japan (greyed)", output);
+        Assert.Contains("Unlock \"UNLOCK 100\"", output);
         Assert.Equal(99, CoinController.CoinCount);
     }
 
@@ -61,7 +42,6 @@ public class CustomizationTests
         Assert.DoesNotContain("Unlock \"", output.Substring(output.IndexOf("Scene:")));
         Assert.Equal(50, CoinController.CoinCount);
 
-        ForgetOwned();
         play.Restart();
         output = play.Run("wait 2", "click Shop", "click Flags", "click Russia", "click Morocco", "look");
         Assert.Contains("Cube wears: Red, Morocco\n", output);
@@ -73,7 +53,6 @@ public class CustomizationTests
     {
         using var play = Shop();
         play.Run("click DeepBlue", "wait 1");
-        ForgetOwned();
         play.Restart();
         Assert.Contains("Cube wears: DeepBlue\n", play.Run("wait 2", "click Shop", "wait 1", "look"));
     }

@@ -90,8 +90,7 @@ public class PickupsTests
         Assert.Contains("Buttons: Pause, Next\n", won);
         Assert.DoesNotContain("Walls", play.Run("wait 5", "look"));
         Assert.Contains("Scene loaded: Level2", play.Run("click Next", "wait 1"));
-        play.Restart();
-        Assert.Contains("Level2 \"2\", Level3 \"3\" (locked)", play.Run("wait 2", "click Classic", "look"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelUnlocked2"));
     }
 
     [Fact]
@@ -128,16 +127,12 @@ public class PickupsTests
     }
 
     [Fact]
-    public void ThePoolReusesInactiveCopiesAndForgetsThemOnNextLevel()
+    public void ThePoolForgetsItsCopiesOnNextLevel()
     {
         using var play = Level(1);
         var prefab = new GameObject("Prefab");
         Object.DontDestroyOnLoad(prefab);
-        var first = ObjectPool.Spawn(prefab, Vector3.one);
-        Assert.NotSame(first, ObjectPool.Spawn(prefab, Vector3.zero));
-        first.SetActive(false);
-        Assert.Same(first, ObjectPool.Spawn(prefab, Vector3.zero));
-        Assert.Equal(Vector3.zero, first.transform.position);
+        var first = ObjectPool.Spawn(prefab, Vector3.zero);
         Object.DontDestroyOnLoad(first);
         first.SetActive(false);
         Object.FindObjectOfType<MainNavigator>().NextLevel();

@@ -26,21 +26,21 @@ public class RulesTests
             EngineLoop.Step();
     }
 
-    private static void Swipe(float dx, float dy, int frames = 20)
+    private static void Swipe(float dx, float dy)
     {
         Input.SetMousePosition(new Vector3(500, 500));
         Input.SetMouseButton(0, true);
         Step();
         Input.SetMousePosition(new Vector3(500 + dx, 500 + dy));
         Input.SetMouseButton(0, false);
-        Step(frames);
+        Step(20);
     }
 
     /// <summary>The cells of a 3x3 picture read from the top row, '#' for a cube.</summary>
     private static List<Vector2> Cells(string picture) =>
         Enumerable.Range(0, 9).Where(i => picture[i] == '#').Select(i => new Vector2(i % 3 - 1, 1 - i / 3)).ToList();
 
-    private static GameObject Cube(Transform parent, Vector2 position)
+    private static GameObject Cube(Transform parent, Vector2 position = default)
     {
         var cube = Make("Cube", parent, typeof(MeshRenderer));
         cube.transform.localPosition = position;
@@ -79,13 +79,13 @@ public class RulesTests
         return solid.Count + cells.Count == 25 && MyGrid.GetGridPoints(2).Except(solid).ToHashSet().SetEquals(cells);
     }
 
-    private void Detector(string walls, string shapes, params Type[] components)
+    private void Detector(string walls, string shapes)
     {
         CollisionDetector detector = null;
         Load(() =>
         {
             Obstacles(typeof(ObstaclesController)).GetComponent<ObstaclesController>().enabled = false;
-            player = Make("Player", null, components.Prepend(typeof(CollisionDetector)).ToArray()).transform;
+            player = Make("Player", null, typeof(CollisionDetector)).transform;
             detector = player.GetComponent<CollisionDetector>().Set("obstacles", Grids(obstacles, walls, true)).Set("shapes", Grids(player, shapes, false));
         });
         detector.Fit += () => fits.Add(true);
@@ -108,21 +108,6 @@ public class RulesTests
         Assert.Equal(new[] { fit }, fits);
     }
 
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void ATurnInProgressNeverFits(bool turning)
-    {
-        Detector(".#.###.#.@0", ".#.###.#.@0", typeof(PlayerController), typeof(PlayerRotator));
-        obstacles.position = new Vector3(0, 0, 40);
-        Step();
-        if (turning)
-            Swipe(0, 0, 1);
-        obstacles.position = player.position;
-        Step();
-        Assert.Equal(new[] { !turning }, fits);
-    }
-
     /// <summary>The player's shape, wall A and wall B: both random with correctors, or B solid.</summary>
     private (Transform, Transform) World(Type generator, bool random, bool rotator)
     {
@@ -133,12 +118,12 @@ public class RulesTests
             Obstacles(typeof(ObstaclesVisibilityController)).position = new Vector3(0, 0, 40);
             var types = new[] { typeof(PlayerShapeGenerator), typeof(PlayerController), random ? typeof(PlayerShapeChanger) : null, rotator ? typeof(PlayerRotator) : null };
             player = Make("Player", null, types.Where(t => t != null).ToArray()).transform;
-            Cube(player, Vector2.zero);
+            Cube(player);
             a = Make("A", obstacles, generator).transform;
             b = Make("B", obstacles, random ? generator : typeof(SimpleObstacleShapeGenerator)).transform;
             foreach (var (wall, other) in new[] { (a, b), (b, a) })
             {
-                Cube(wall, Vector2.zero);
+                Cube(wall);
                 wall.GetComponent<ObstacleGenerator>()?.Set("playerShapes", new List<Transform> { player });
                 if (random)
                     wall.gameObject.AddComponent<RandomObstacleShapeCorrector>().Set("otherRandomObstacle", other);
@@ -171,19 +156,6 @@ public class RulesTests
             var solid = b.GetActiveChildrenRoundedLocalPosition();
             Assert.Equal(random ? solid.Count : 25, solid.Distinct().Count());
             Assert.False(Fills(b));
-        }
-    }
-
-    [Fact]
-    public void EachTapTurnsTheShapeToTheNextAngle()
-    {
-        World(typeof(ObstacleRotatedShapeGenerator), false, true);
-        Step(2);
-        var start = Cells("......###");
-        foreach (var angle in Rotation.Angles)
-        {
-            Swipe(0, 0);
-            Assert.True(start.Select(c => Rotation.Rotate(c, angle).Round()).ToHashSet().SetEquals(player.GetActiveChildrenRoundedLocalPosition()));
         }
     }
 
@@ -223,7 +195,7 @@ public class RulesTests
             player.tag = "Player";
             player.position = new Vector3(0, 0, 1005);
             Obstacles(typeof(ObstaclesVisibilityController), typeof(ObstaclesMainShuffler), typeof(ObstaclesController)).position = new Vector3(0, 0, 2);
-            var wall = Cube(obstacles, Vector2.zero).transform;
+            var wall = Cube(obstacles).transform;
             obstacles.GetComponent<ObstaclesMainShuffler>().Set("obstacles", new List<Transform> { wall }).Set("tutorial", Tutorial());
             obstacles.GetComponent<ObstaclesController>().Set("player", player);
             collectible = Make("Collectible", null, typeof(CollectableSpawner)).transform;

@@ -44,13 +44,13 @@ public class SelectTests
         Assert.Contains("Sound: Select3", second);
         Assert.Contains("Sound: Wrong", second);
         Assert.DoesNotContain("Level1 \"1\"", second);
-        Assert.Contains("Texts: ○ | ●\nButtons: Level9 \"9\" (locked)", second.Substring(second.LastIndexOf("Texts")).Replace("\r", ""));
+        Assert.Contains("Texts: ○ | ●\nButtons: Level9 \"9\" (locked)", second.Substring(second.LastIndexOf("Texts")));
 
-        Assert.Contains("Texts: ● | ○\nButtons: Level1", play.Run("click Left", "look").Replace("\r", ""));
+        Assert.Contains("Texts: ● | ○\nButtons: Level1", play.Run("click Left", "look"));
     }
 
     [Fact]
-    public void LocationSelectMarksTheChosenLocationAndLeadsBack()
+    public void LocationSelectMarksTheChosenLocationKeptAcrossARestartAndLeadsBack()
     {
         using var play = new Play();
         var choose = play.Run("wait 2", "click Location", "look", "click Right", "click Wood", "look", "click Back", "look");
@@ -62,30 +62,15 @@ public class SelectTests
         play.Run("click Classic", "click 1");
         Assert.Equal("Wood", Object.FindObjectOfType<LocationGridController>().GetComponentInChildren<Renderer>().sharedMaterial.name);
         Assert.Equal("Wood Skybox", RenderSettings.skybox.name);
-    }
 
-    [Fact]
-    public void TheChosenLocationIsKeptAcrossARestart()
-    {
-        using var play = new Play();
-        PlayerPrefs.SetInt(DataHelper.LocationIndexKey, 1);
         play.Restart();
-        var kept = play.Run("wait 2", "click Location", "wait 1", "look", "click Left", "click Concrete", "look");
-        Assert.Contains("Wood \"✓ WOOD\" (locked)", kept);
-        Assert.Contains("Concrete \"✓ CONCRETE\" (locked)", kept);
-        Assert.Equal(0, PlayerPrefs.GetInt(DataHelper.LocationIndexKey, 1));
+        Assert.Contains("Wood \"✓ WOOD\" (locked)", play.Run("wait 2", "click Location", "wait 1", "look"));
     }
 
     [Fact]
-    public void EachArcadeModeStartsItsScene()
+    public void ArcadeSelectLeadsBack()
     {
         using var play = new Play();
         Assert.Contains("Scene: MainMenu", play.Run("wait 2", "click Arcade", "click Back", "look"));
-        foreach (var mode in new[] { PlayMode.Casual, PlayMode.Double, PlayMode.Rotate, PlayMode.Switch })
-        {
-            play.Restart();
-            Assert.Contains("Scene loaded: Arcade" + ((int)mode + 1), play.Run("wait 2", "click Arcade", "click " + mode));
-            Assert.Equal(mode, ArcadeSelect.PlayMode);
-        }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using static SceneKit;
 
 /// <summary>
@@ -19,7 +18,7 @@ public static class ArcadeScene
         var player = LevelScene.World(mechanics[(int)mode], out var canvas, out var navigator);
         player.AddComponent<PlayerArcade>();
 
-        var panel = Ui("GameOverPanel", canvas, typeof(Image), typeof(PlayGamesController));
+        var panel = Ui("GameOverPanel", canvas, typeof(PlayGamesController));
         var games = panel.GetComponent<PlayGamesController>();
         MakeText(panel.transform, "ScoreCaption", "Score");
         var finalScore = MakeText(panel.transform, "FinalScore", "0", false);
@@ -36,10 +35,10 @@ public static class ArcadeScene
             .Set("finalScoreLabel", finalScore).Set("bestScorelabel", bestScore);
 
         var ads = Ui("InterstitialAd", canvas, typeof(PanelToggler), typeof(InterstitialAdController));
-        var loading = Ui("LoadingScreen", canvas, typeof(Image));
+        var loading = Ui("LoadingScreen", canvas);
         MakeText(loading.transform, "Label", "Loading");
         loading.SetActive(false);
-        var popup = Ui("NoAdsPanel", canvas, typeof(Image), typeof(PanelAnimation));
+        var popup = Ui("NoAdsPanel", canvas, typeof(PanelAnimation));
         var removeAds = MakeButton(popup.transform, "RemoveAds", "Remove Ads").gameObject;
         removeAds.AddComponent<RemoveAds>().Set("buttonToggle", removeAds.AddComponent<ButtonToggle>());
         MakeButton(popup.transform, "Close", "Close", ads.GetComponent<PanelToggler>().ClosePanel);

@@ -1,3 +1,4 @@
+using System;
 using static SceneKit;
 
 /// <summary>
@@ -8,13 +9,13 @@ public static class ArcadeSelectScene
     public static void Build()
     {
         var navigator = Navigator();
+        var transition = navigator.GetComponent<SceneTransition>();
         var canvas = Ui("Canvas", null, typeof(ArcadeSelect), typeof(MenuMusicController), typeof(ButtonSoundController)).transform;
-        var music = canvas.GetComponent<MenuMusicController>().Set("sceneTransition", navigator.GetComponent<SceneTransition>());
-        var arcade = canvas.GetComponent<ArcadeSelect>().Set("sceneTransition", navigator.GetComponent<SceneTransition>());
-        foreach (PlayMode mode in new[] { PlayMode.Casual, PlayMode.Double, PlayMode.Rotate, PlayMode.Switch })
+        var music = canvas.GetComponent<MenuMusicController>().Set("sceneTransition", transition);
+        var arcade = canvas.GetComponent<ArcadeSelect>().Set("sceneTransition", transition);
+        foreach (var mode in Enum.GetValues<PlayMode>())
             MakeButton(canvas, mode.ToString(), mode.ToString(), music.StopMusic, () => arcade.Play((int)mode));
 
-        var sound = canvas.GetComponent<ButtonSoundController>();
-        MakeButton(canvas, "Back", "Back", () => sound.PlaySound("Back"), navigator.GoToMainMenu);
+        BackToMenu(canvas, navigator);
     }
 }

@@ -14,8 +14,7 @@ public static class CustomizationMenuScene
     public static void Build()
     {
         var navigator = Navigator();
-        var customization = Make("Customization", null, typeof(CustomizationController)).GetComponent<CustomizationController>()
-            .Set("material", Asset<Material>("Cube")).Set("loadPlayerChoice", true);
+        var customization = Customization();
 
         var cube = Make("Cube", null, typeof(CubeTextureAnimation), typeof(MaterialController));
         cube.GetComponent<CubeTextureAnimation>().Set("customizationController", customization);
@@ -56,8 +55,7 @@ public static class CustomizationMenuScene
         unlock.gameObject.AddComponent<UnlockButton>().Set("customizationController", customization).Set("coinController", coins).Set("priceSetter", price);
 
         MakeButton(canvas, "Restore", "Restore Purchases", () => IAPController.Instance.RestorePurchases());
-        var sound = canvas.GetComponent<ButtonSoundController>();
-        MakeButton(canvas, "Back", "Back", () => sound.PlaySound("Back"), category.ResetList, navigator.GoToMainMenu);
+        BackToMenu(canvas, navigator, category.ResetList);
     }
 
     /// <summary>

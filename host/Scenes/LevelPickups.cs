@@ -128,6 +128,6 @@ public static class LevelPickups
 
     private static string Place(Vector3 position, float z)
     {
-        return $"lane {Mathf.RoundToInt(position.x / PlayerController.XMoveDistance)} row {Mathf.RoundToInt(position.y / PlayerController.YMoveDistance)}, {position.z - z:F0} ahead";
+        return $"lane {LevelLook.Lane(position)} row {LevelLook.Row(position)}, {position.z - z:F0} ahead";
     }
 }

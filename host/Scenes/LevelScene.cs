@@ -52,7 +52,7 @@ public static class LevelScene
         bool pair = mechanic == Mechanic.Switch || mechanic == Mechanic.Swap;
         bool random = mechanic == Mechanic.Change || mechanic == Mechanic.RotatedRandom;
         navigator = Navigator();
-        Make("Customization", null, typeof(CustomizationController)).GetComponent<CustomizationController>().Set("material", Asset<Material>("Cube")).Set("loadPlayerChoice", true);
+        Customization();
         canvas = Ui("Canvas", null, typeof(DeviceOrientationController)).transform;
         var tutorial = Tutorial(canvas);
 

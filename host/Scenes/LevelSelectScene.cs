@@ -52,7 +52,6 @@ public static class LevelSelectScene
 
         MakeButton(canvas, "Left", null, () => trigger.ChangePage((int)ScrollDirection.Left));
         MakeButton(canvas, "Right", null, () => trigger.ChangePage((int)ScrollDirection.Right));
-        var sound = canvas.GetComponent<ButtonSoundController>();
-        MakeButton(canvas, "Back", "Back", () => sound.PlaySound("Back"), navigator.GoToMainMenu);
+        BackToMenu(canvas, navigator);
     }
 }

@@ -33,7 +33,6 @@ public static class LocationSelectScene
         for (int i = 0; i < 2; i++)
             buttons[i].gameObject.AddComponent<LocationButtonController>().Set("otherButton", buttons[1 - i]).Set("rightArrow", right).Set("leftArrow", left);
 
-        var sound = canvas.GetComponent<ButtonSoundController>();
-        MakeButton(canvas, "Back", "Back", () => sound.PlaySound("Back"), navigator.GoToMainMenu);
+        BackToMenu(canvas, navigator);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -19,7 +20,7 @@ public static class Scenes
         SceneManager.Register("_Scenes/UI/ArcadeSelect", ArcadeSelectScene.Build);
         SceneManager.Register("_Scenes/UI/CustomizationMenu", CustomizationMenuScene.Build);
         SceneManager.Register("_Scenes/UI/LocationSelect", LocationSelectScene.Build);
-        foreach (PlayMode mode in new[] { PlayMode.Casual, PlayMode.Double, PlayMode.Rotate, PlayMode.Switch })
+        foreach (var mode in Enum.GetValues<PlayMode>())
             SceneManager.Register("_Scenes/Arcade/Arcade" + ((int)mode + 1), () => ArcadeScene.Build(mode));
     }
 }
