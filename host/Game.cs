@@ -193,6 +193,10 @@ public class Game
         if (camera)
             Console.WriteLine($"Screen: {Screen.width}x{Screen.height}, field of view {camera.fieldOfView:F0}");
 
+        var ground = Object.FindObjectOfType<LocationGridController>();
+        if (ground)
+            Console.WriteLine($"Sky: {RenderSettings.skybox.name}, ground: {ground.GetComponentInChildren<Renderer>().sharedMaterial.name}");
+
         var music = Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.loop).Select(a => $"{a.clip.name} (volume {a.volume:F1})");
         if (music.Any())
             Console.WriteLine("Music: " + string.Join(", ", music));

@@ -36,11 +36,13 @@ public static class LevelLook
         var walls = Object.FindObjectsOfType<ShapeGenerator>().Where(w => !(w is PlayerShapeGenerator) && w.transform.position.z > position.z).ToList();
         float z = walls.Count > 0 ? walls.Min(w => w.transform.position.z) : 0;
         Console.WriteLine($"Walls {(color.g > color.r ? "green" : "red")}, " + (walls.Count > 0 ? $"next {z - position.z:F0} ahead:" : "none ahead"));
-        foreach (var wall in walls.Where(w => w.transform.position.z == z).OrderByDescending(w => Row(w.transform.position)).ThenBy(w => w.transform.position.x))
+        // A wall's place in its parent is its lane and row: the parent's growing in (SpawnAnimation)
+        // moves the walls' world x and y.
+        foreach (var wall in walls.Where(w => w.transform.position.z == z).OrderByDescending(w => Row(w.transform.localPosition)).ThenBy(w => w.transform.localPosition.x))
         {
             var holes = MyGrid.GetGridPoints(1).Except(wall.transform.GetActiveChildrenRoundedLocalPosition()).ToList();
             if (holes.Count > 0)
-                Console.WriteLine($"  lane {Lane(wall.transform.position)}, row {Row(wall.transform.position)}: holes {Cells(holes)}");
+                Console.WriteLine($"  lane {Lane(wall.transform.localPosition)}, row {Row(wall.transform.localPosition)}: holes {Cells(holes)}");
         }
     }
 

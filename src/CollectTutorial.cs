@@ -28,9 +28,8 @@ public class CollectTutorial : MonoBehaviour
 
     private void Awake()
     {
-        // The hint only applies to level 1 outside Classic mode. Elsewhere showTutorial stays
-        // false.
-        if (DataHelper.GameMode == GameMode.Classic || DataHelper.LevelIndex != 1)
+        // The hint only applies to level 1 of Classic mode. Elsewhere showTutorial stays false.
+        if (DataHelper.GameMode != GameMode.Classic || DataHelper.LevelIndex != 1)
         {
             return;
         }

@@ -48,7 +48,7 @@ public class CustomizationController : MonoBehaviour
     private bool loadPlayerChoice;
 
     public event Action<ItemState, ItemType> TextureChanged;
-    private const string methodNameKey = "MethodName";
+    private static readonly string methodNameKey = DataHelper.SelectedTextureKey;
     private const string methodArgumentKey = "MethodArgument";
     private const string flagsKey = "OwnedFlags";
     private const string specialKey = "OwnedSpecial";

@@ -15,7 +15,7 @@ public class LevelSelectButtonController : MonoBehaviour
     [SerializeField]
     private SceneTransition sceneTransition;
 
-    private const string unlockedKey = "LevelUnlocked";
+    public const string UnlockedKey = "LevelUnlocked";
 
     /// <summary>
     /// Read in a level scene: false after the last level.
@@ -31,7 +31,7 @@ public class LevelSelectButtonController : MonoBehaviour
 
     private static bool IsUnlocked(int level)
     {
-        return level == 1 || PlayerPrefs.GetInt(unlockedKey + level) == 1;
+        return level == 1 || PlayerPrefs.GetInt(UnlockedKey + level) == 1;
     }
 
     private void Start()

@@ -49,7 +49,7 @@ public class PlayerShapeChanger : MonoBehaviour, ICorrector
         }
         isCorrected = true;
         // With a rotator the shape is the holes turned back by a random angle of Rotation.Angles
-        // (0 included), so it may or may not need turning to fit.
+        // (90, 180 or 270), so it needs turning to fit unless it looks the same turned.
         var angle = playerRotator ? Rotation.Angles[UnityEngine.Random.Range(0, Rotation.Angles.Length)] : 0;
         var holes = gridPoints.Except(obstacle.GetActiveChildrenRoundedLocalPosition()).ToList();
         shapeGenerator.SetShape(gridPoints.Where(cell => holes.Contains(Rotation.Rotate(cell, angle).Round())).ToList());

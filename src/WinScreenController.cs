@@ -14,10 +14,6 @@ public class WinScreenController : MonoBehaviour
     /// The progress bar has five elements.
     /// </summary>
     private const int maxCollectables = 5;
-    /// <summary>
-    /// LevelSelectButtonController unlocks level n when this key + n is 1.
-    /// </summary>
-    private const string unlockedKey = "LevelUnlocked";
 
     public static WinScreenController Instance { get; private set; }
 
@@ -47,7 +43,8 @@ public class WinScreenController : MonoBehaviour
     {
         // Walls are turned off as they pass instead of coming round again.
         ObstaclesVisibilityController.Instance.IsLevelCompleted = true;
-        PlayerPrefs.SetInt(unlockedKey + (DataHelper.LevelIndex + 1), 1);
+        // LevelSelectButtonController unlocks level n when its key + n is 1.
+        PlayerPrefs.SetInt(LevelSelectButtonController.UnlockedKey + (DataHelper.LevelIndex + 1), 1);
         var effect = Instantiate(winEffect);
         effect.gameObject.SetActive(true);
         effect.Follow(CollisionDetector.Instance.transform);

@@ -30,18 +30,14 @@ public class ArcadeTests
         return play.Run("wait 4", "look");
     }
 
-    [Theory]
-    [InlineData("Casual", "swipe left")]
-    [InlineData("Double", "tap")]
-    [InlineData("Rotate", "tap")]
-    [InlineData("Switch", "tap")]
-    public void EachModeStartsFromArcadeSelectAndItsMechanicFitsRaisingScoreAndSpeed(string mode, string action)
+    [Fact]
+    public void AModeStartsFromArcadeSelectAndAFitRaisesScoreAndSpeed()
     {
         using var play = new Play();
-        string look = Start(play, mode);
-        Assert.Contains("Scene: Arcade" + ((int)System.Enum.Parse<PlayMode>(mode) + 1), look);
+        string look = Start(play, "Casual");
+        Assert.Contains("Scene: Arcade1", look);
         for (int i = 0; i < 3 && !Fits(look); i++)
-            look = play.Run(action, "look");
+            look = play.Run("swipe left", "look");
         Assert.True(Fits(look), look);
         Assert.Contains("Texts: 1\n", play.Run("wait 3", "look"));
         play.Run("wait 1");

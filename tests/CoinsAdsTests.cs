@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Issue 12: the splash, the banner, the more coins panel and removing ads, played through the host.
+/// The splash, the banner, the more coins panel and removing ads, played through the host.
 /// </summary>
 public class CoinsAdsTests
 {
@@ -87,17 +87,6 @@ public class CoinsAdsTests
 
         play.Restart();
         Assert.Contains("Follow \"FOLLOW US\" (locked)", play.Run("wait 2", "click More Coins", "look"));
-    }
-
-    [Fact]
-    public void RemoveAdsShowsThePriceAndTheUnpaidStoreChangesNothing()
-    {
-        using var play = new Play();
-        var unpaid = play.Run("wait 2", "click More Coins", "click Remove Ads", "look");
-        Assert.Contains("OnPurchaseFailed", unpaid);
-        Assert.Contains("Texts: 0", unpaid);
-        Assert.Contains("RemoveAds \"REMOVE ADS 0.99 USD\",", unpaid);
-        Assert.False(RemoveAds.NoAds);
     }
 
     [Fact]

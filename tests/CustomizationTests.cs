@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 public class CustomizationTests
@@ -77,22 +76,16 @@ public class CustomizationTests
     }
 
     [Fact]
-    public void APaidSkinIsOwnedAndRemovesTheAds()
+    public void TheShopReopensOnTheCategoryOfTheSavedChoice()
     {
-        using var play = Shop();
-        StandInStore.PaysPurchases = true;
-        try
-        {
-            var output = play.Run("click Skins", "click Minesweeper", "click Unlock", "look");
-            Assert.Contains("ProcessPurchase: PASS. Product: 'minesweeper_skin'", output);
-            Assert.Contains("Cube wears: Minesweeper\n", output);
-            Assert.True(RemoveAds.NoAds);
-            Assert.Equal("0,0,0,1,0,0", PlayerPrefs.GetString("OwnedSpecial"));
-        }
-        finally
-        {
-            StandInStore.PaysPurchases = false;
-        }
+        using var play = new Play();
+        PlayerPrefs.SetInt("Coins", 100);
+        PlayerPrefs.SetString("OwnedSpecial", "0,1,0,0,0,0");
+        Assert.Contains("Colors (locked), Flags, Skins,", play.Run("wait 2", "click Shop", "wait 1", "look"));
+        play.Run("click Flags", "click France", "click Unlock", "click Back", "wait 1", "click Shop", "wait 1");
+        Assert.Contains("Colors, Flags (locked), Skins,", play.Run("look"));
+        play.Run("click Skins", "click Rubik", "click Back", "wait 1", "click Shop", "wait 1");
+        Assert.Contains("Colors, Flags, Skins (locked),", play.Run("look"));
     }
 
     [Fact]

@@ -66,6 +66,24 @@ public class LevelTests
     }
 
     [Fact]
+    public void LookShowsAWallInItsOwnLaneWhileItGrowsIn()
+    {
+        using var play = Level(1);
+        var obstacles = Object.FindObjectOfType<ObstaclesController>();
+        var wall = obstacles.transform.GetChild(0);
+        int lane = 0;
+        string look = null;
+        obstacles.Visible += () =>
+        {
+            lane = Mathf.RoundToInt(wall.localPosition.x / PlayerController.XMoveDistance);
+            look = play.Run("look");
+        };
+        for (int i = 0; i < 100 && lane == 0; i++)
+            play.Run("wait 1");
+        Assert.Contains($"lane {lane}, row 0: holes", look);
+    }
+
+    [Fact]
     public void RotateLevelHitsWhileATurnRunsAtTheWallAndFitsAfterTheRightTaps()
     {
         using var play = Level(3);

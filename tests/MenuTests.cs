@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Issue 6: the main menu and its settings, played through the host's menu scene.
+/// The main menu and its settings, played through the host's menu scene.
 /// </summary>
 public class MenuTests
 {

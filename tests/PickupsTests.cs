@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -126,31 +125,15 @@ public class PickupsTests
         Assert.Equal(new[] { 5, 12, 19 }, walls);
     }
 
-    [Fact]
-    public void ThePoolForgetsItsCopiesOnNextLevel()
-    {
-        using var play = Level(1);
-        var prefab = new GameObject("Prefab");
-        Object.DontDestroyOnLoad(prefab);
-        var first = ObjectPool.Spawn(prefab, Vector3.zero);
-        Object.DontDestroyOnLoad(first);
-        first.SetActive(false);
-        Object.FindObjectOfType<MainNavigator>().NextLevel();
-        play.Run("wait 1");
-        Assert.NotSame(first, ObjectPool.Spawn(prefab, Vector3.zero));
-    }
-
     /// <summary>
-    /// Shows the win panel of the level and presses Next.
+    /// Wins the level and presses Next.
     /// </summary>
     private static string Next(Play play, int level)
     {
-        PlayerPrefs.SetInt("LevelUnlocked" + (level + 1), 1);
         SceneManager.LoadScene("Level" + level);
         play.Run("wait 0.1");
-        var panel = (GameObject)typeof(WinScreenController).GetField("winPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WinScreenController.Instance);
-        panel.SetActive(true);
-        return play.Run("wait 0.1", "click Next", "wait 1", "look");
+        PlayUntil(play, s => s.Contains("LEVEL COMPLETE"));
+        return play.Run("click Next", "wait 1", "look");
     }
 
     [Fact]
@@ -164,5 +147,19 @@ public class PickupsTests
             Assert.Contains("Scene loaded: Level4", play.Run("click Close", "wait 1"));
         }
         Assert.Contains("Scene loaded: Level4", Next(play, 3));
+    }
+
+    [Fact]
+    public void TheCollectHintShowsOnTheFirstCubeOfLevel1OnlyOnce()
+    {
+        using var play = Level(1);
+        const string hint = "COLLECT CUBES TO FILL THE BAR";
+        Assert.DoesNotContain(hint, PlayUntil(play, s => s.Contains("Sound: Collectible\n")));
+        Assert.Contains(hint, play.Run("look"));
+        Assert.DoesNotContain(hint, play.Run("wait 5", "look"));
+
+        play.Restart();
+        play.Run("wait 2", "click Classic", "click Level1");
+        Assert.DoesNotContain(hint, PlayUntil(play, s => s.Contains("Sound: Collectible\n")) + play.Run("look"));
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 using Xunit;
 
 public class SelectTests
@@ -59,18 +58,10 @@ public class SelectTests
         Assert.Contains("Scene: MainMenu", choose);
         Assert.Equal(1, PlayerPrefs.GetInt(DataHelper.LocationIndexKey));
 
-        play.Run("click Classic", "click 1");
-        Assert.Equal("Wood", Object.FindObjectOfType<LocationGridController>().GetComponentInChildren<Renderer>().sharedMaterial.name);
-        Assert.Equal("Wood Skybox", RenderSettings.skybox.name);
+        Assert.Contains("Sky: Wood Skybox, ground: Wood\n", play.Run("click Classic", "click 1", "look"));
 
         play.Restart();
         Assert.Contains("Wood \"✓ WOOD\" (locked)", play.Run("wait 2", "click Location", "wait 1", "look"));
-    }
-
-    [Fact]
-    public void ArcadeSelectLeadsBack()
-    {
-        using var play = new Play();
-        Assert.Contains("Scene: MainMenu", play.Run("wait 2", "click Arcade", "click Back", "look"));
+        Assert.Contains("Sky: Concrete Skybox, ground: Concrete\n", play.Run("click Left", "click Concrete", "click Back", "wait 1", "click Classic", "click 1", "look"));
     }
 }

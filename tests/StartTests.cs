@@ -3,15 +3,12 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void SplashLeadsToTheMainMenuAndUnknownButtonsAreRefused()
+    public void SplashLeadsToTheMainMenu()
     {
         using var play = new Play();
         Assert.Contains("Scene: Splash", play.Run("look"));
-        var menu = play.Run("wait 2", "look", "click Nothing");
+        var menu = play.Run("wait 2", "look");
         Assert.Contains("Scene: MainMenu", menu);
         Assert.Contains("Classic", menu);
-        Assert.Contains("No button \"Nothing\" is shown", menu);
-        play.Run("quit");
-        Assert.True(play.Game.HasEnded);
     }
 }

@@ -40,9 +40,10 @@ public static class CustomizationMenuScene
 
         var categories = Ui("Categories", canvas).transform;
         CategoryButtonController category = null;
-        foreach (var (name, list) in new[] { "Colors", "Flags", "Skins" }.Zip(lists))
+        // A holder is named for the part of the saved setter's name that its category alone holds.
+        foreach (var ((key, name), list) in new[] { ("SetColor", "Colors"), ("SetFlag", "Flags"), ("SetSpecial", "Skins") }.Zip(lists))
         {
-            var holder = Ui(name, categories, typeof(CategoryButtonController));
+            var holder = Ui(key, categories, typeof(CategoryButtonController));
             var button = MakeButton(holder.transform, name, name, () => Array.ForEach(lists, l => l.SetActive(l == list)));
             Ui("Shade", holder.transform, typeof(Image));
             // The first category starts picked: CategoryButtonController then shows its list.

@@ -29,10 +29,13 @@ public static class MainMenuScene
         canvas.GetComponent<MenuMusicController>().Set("sceneTransition", navigator.GetComponent<SceneTransition>());
 
         var coins = MakeText(canvas, "Coins", "0", false).gameObject.AddComponent<CoinController>();
-        MakeButton(canvas, "Classic", "Classic", menu.ClassicAnalytics, navigator.GoToLevelSelect);
-        MakeButton(canvas, "Arcade", "Arcade", menu.ArcadeAnalytics, navigator.GoToArcadeSelect);
-        MakeButton(canvas, "Shop", "Shop", navigator.GoToCustomizationMenu);
-        MakeButton(canvas, "Location", "Location", navigator.GoToLocationSelect);
+        var leave = new[]
+        {
+            MakeButton(canvas, "Classic", "Classic", menu.ClassicAnalytics, navigator.GoToLevelSelect),
+            MakeButton(canvas, "Arcade", "Arcade", menu.ArcadeAnalytics, navigator.GoToArcadeSelect),
+            MakeButton(canvas, "Shop", "Shop", navigator.GoToCustomizationMenu),
+            MakeButton(canvas, "Location", "Location", navigator.GoToLocationSelect)
+        };
         MakeButton(canvas, "Leaderboards", "Leaderboards", () => sound.PlaySound("Select"), playGames.ShowAllLeaderboards);
 
         var loading = Loading(canvas);
@@ -45,6 +48,9 @@ public static class MainMenuScene
         var overlay = Ui("Overlay", canvas, typeof(Image), typeof(PanelToggle));
         overlay.GetComponent<Image>().enabled = false;
         var settings = Settings(canvas, overlay.GetComponent<PanelToggle>(), menu, sound);
+        // The language buttons' list is shared: emptied when the menu is left, as the shop's Back does for its categories.
+        foreach (var button in leave)
+            button.onClick.AddListener(settings.GetComponentInChildren<LanguageButton>(true).ResetList);
         toggler.Set("panel", settings);
         MakeButton(settings.transform, "Close", "Close", toggler.ClosePanel);
 
