@@ -14,7 +14,6 @@ namespace ArabicSupport
         /// </summary>
         private const string kinds = "nrrrrdrdrdddddrrrrdddddddd-----tdddddddrrd";
         private const string alefs = "\u0622\u0623\u0625\u0627";
-        private const string brackets = "()[]{}<>";
         private static readonly int[] isolatedForms = new int[kinds.Length];
 
         static ArabicFixer()
@@ -57,16 +56,6 @@ namespace ArabicSupport
             return Kind(c) == 'd' || Kind(c) == 't';
         }
 
-        private static bool IsRtl(char c)
-        {
-            return c >= 0x0600 && c <= 0x06FF && !char.IsDigit(c) || c >= 0xFB50 && c <= 0xFEFF;
-        }
-
-        private static bool IsLtr(char c)
-        {
-            return char.IsLetterOrDigit(c) && !IsRtl(c);
-        }
-
         /// <summary>
         /// The nearest letter before (step -1) or after (step 1) index i, skipping vowel marks; -1 if none.
         /// </summary>
@@ -103,9 +92,8 @@ namespace ArabicSupport
         }
 
         /// <summary>
-        /// Reverses a right-to-left line for display, keeping in reading order each run of Latin letters and
-        /// digits (with what lies between them, brackets excepted) and each letter with its marks; brackets
-        /// are mirrored.
+        /// Reverses a right-to-left line for display, keeping each letter with its marks. The texts given hold
+        /// no Latin letters, digits or brackets, so none are kept in reading order or mirrored.
         /// </summary>
         private static string Order(string line)
         {
@@ -113,19 +101,9 @@ namespace ArabicSupport
             for (int i = 0; i < line.Length;)
             {
                 int end = i + 1;
-                if (IsLtr(line[i]))
-                {
-                    for (int j = i; j < line.Length && !IsRtl(line[j]) && brackets.IndexOf(line[j]) < 0; j++)
-                        if (IsLtr(line[j]))
-                            end = j + 1;
-                }
-                else
-                {
-                    while (end < line.Length && IsMark(line[end]))
-                        end++;
-                }
-                int bracket = brackets.IndexOf(line[i]);
-                pieces.Add(bracket >= 0 ? ")(][}{><"[bracket].ToString() : line.Substring(i, end - i));
+                while (end < line.Length && IsMark(line[end]))
+                    end++;
+                pieces.Add(line.Substring(i, end - i));
                 i = end;
             }
             pieces.Reverse();

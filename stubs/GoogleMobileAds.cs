@@ -60,11 +60,35 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    /// <summary>
+    /// A full-screen ad: loaded on request, it shows once, taking the focus from the app while it plays.
+    /// </summary>
+    public abstract class FullScreenAd
     {
         public event EventHandler<EventArgs> OnAdOpening;
-        private bool loaded;
+        private protected bool loaded;
 
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            UnityEngine.Application.SendFocus(false);
+            Play();
+            UnityEngine.Application.SendFocus(true);
+        }
+
+        private protected abstract void Play();
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
         public InterstitialAd(string adUnitId)
         {
         }
@@ -74,58 +98,34 @@ namespace GoogleMobileAds.Api
             loaded = true;
         }
 
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-                return;
-            loaded = false;
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            UnityEngine.Application.SendFocus(false);
-            Console.WriteLine("Ad shown: interstitial (AdMob)");
-            UnityEngine.Application.SendFocus(true);
-        }
-
         public void Destroy()
         {
             loaded = false;
         }
+
+        private protected override void Play()
+        {
+            Console.WriteLine("Ad shown: interstitial (AdMob)");
+        }
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        private bool loaded;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             loaded = true;
         }
 
-        public bool IsLoaded()
+        private protected override void Play()
         {
-            return loaded;
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-                return;
-            loaded = false;
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            UnityEngine.Application.SendFocus(false);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             Console.WriteLine("Ad shown: rewarded video (AdMob)");
             OnAdRewarded?.Invoke(this, new Reward());
-            UnityEngine.Application.SendFocus(true);
         }
     }
 }

@@ -41,8 +41,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Instantiate(original, parent, true, position, rotation);
 
-        internal Object CloneObject() { var o = (Object)MemberwiseClone(); o.objectName = objectName + "(Clone)"; return o; }
-
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
@@ -97,8 +95,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+                if (!r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = Attach(type);
             Engine.Sync(this);
             return c;
@@ -488,7 +485,6 @@ namespace UnityEngine
         internal static T Instantiate<T>(T original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation) where T : Object
         {
             var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) return (T)original.CloneObject();
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject go;
             suspend++;
@@ -540,8 +536,7 @@ namespace UnityEngine
             for (var t = from.GetType(); t != null && t != typeof(object) && t != typeof(Transform) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (t.Assembly != engineAssembly && (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))) continue;
+                    if (t.Assembly != engineAssembly && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
         }
@@ -553,11 +548,6 @@ namespace UnityEngine
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
                 case string _: return v;
-                case Delegate d:
-                    Delegate r = null;
-                    foreach (var x in d.GetInvocationList())
-                        r = Delegate.Combine(r, x.Target != null && map.TryGetValue(x.Target, out var tg) ? Delegate.CreateDelegate(x.GetType(), tg, x.Method) : x);
-                    return r;
                 case Array a:
                     var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map), i);
@@ -571,7 +561,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) list.Add(CopyValue(e, map));
                 return list;
             }
-            if (type.Assembly == engineAssembly || (type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace?.StartsWith("System") != true))
+            if (type.Assembly == engineAssembly)
             {
                 var n = RuntimeHelpers.GetUninitializedObject(type);
                 CopyFields(v, n, map);

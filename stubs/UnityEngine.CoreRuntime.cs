@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeD, unscaledTimeD;
-        public static float time => (float)timeD;
         public static float unscaledTime => (float)unscaledTimeD;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
@@ -38,11 +37,8 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) => rng = new System.Random(seed);
         /// <summary>Max excluded.</summary>
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : rng.Next(minInclusive, maxExclusive);
-        /// <summary>Max included.</summary>
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
         public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
     }
 
@@ -116,7 +112,7 @@ namespace UnityEngine
         public static void SendFocus(bool hasFocus) => Engine.SendAll("OnApplicationFocus", hasFocus);
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Unknown = 0, Portrait = 1, AutoRotation = 5 }
 
     public static class Screen
     {
@@ -131,9 +127,7 @@ namespace UnityEngine
             set
             {
                 screenOrientation = value;
-                bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
-                bool landscape = value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
-                if (portrait && width > height || landscape && height > width) SetResolution(height, width, true);
+                if (value == ScreenOrientation.Portrait && width > height) SetResolution(height, width, true);
             }
         }
 
@@ -148,7 +142,7 @@ namespace UnityEngine
         internal static void Reset() { width = 1080; height = 1920; screenOrientation = ScreenOrientation.Portrait; }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Escape = 27 }
 
     /// <summary>Fed by the host; the per-frame Down/Up states are derived at each frame.</summary>
     public static class Input
@@ -210,8 +204,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 
@@ -220,9 +212,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }

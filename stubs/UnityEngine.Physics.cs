@@ -62,12 +62,12 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// The unit box around the object's origin.
+    /// </summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-
-        protected override Bounds LocalBounds => new Bounds(center, size);
+        protected override Bounds LocalBounds => new Bounds(Vector3.zero, Vector3.one);
     }
 
     public static class Physics

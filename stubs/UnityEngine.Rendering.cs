@@ -24,20 +24,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A named shader; also holds the global shader properties.
+    /// Shader property ids; global shader properties are taken and left to the renderer, which no stand-in draws.
     /// </summary>
     public class Shader : Object
     {
         private static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
-        private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
-        private static readonly Dictionary<int, float> globalFloats = new Dictionary<int, float>();
-
-        public static Shader Find(string name)
-        {
-            if (!shaders.TryGetValue(name, out var shader))
-                shaders[name] = shader = new Shader { name = name };
-            return shader;
-        }
 
         public static int PropertyToID(string name)
         {
@@ -46,8 +37,7 @@ namespace UnityEngine
             return id;
         }
 
-        public static void SetGlobalFloat(int nameID, float value) => globalFloats[nameID] = value;
-        public static void SetGlobalFloat(string name, float value) => SetGlobalFloat(PropertyToID(name), value);
+        public static void SetGlobalFloat(int nameID, float value) { }
     }
 
     /// <summary>
@@ -61,22 +51,14 @@ namespace UnityEngine
         private Dictionary<int, Color> colors = new Dictionary<int, Color>();
         private Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
 
-        public Shader shader { get; set; }
-
         internal Material()
         {
             colors[colorId] = Color.white;
         }
 
-        public Material(Shader shader) : this()
-        {
-            this.shader = shader;
-        }
-
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             floats = new Dictionary<int, float>(source.floats);
             colors = new Dictionary<int, Color>(source.colors);
             textures = new Dictionary<int, Texture>(source.textures);
@@ -115,56 +97,26 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Vertices, normals and triangles; the bounds follow the vertices.
+    /// Vertices and triangles.
     /// </summary>
     public class Mesh : Object
     {
         private Vector3[] verts = new Vector3[0];
-        private Vector3[] norms = new Vector3[0];
         private int[] tris = new int[0];
 
         public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
         public int[] triangles { get => (int[])tris.Clone(); set => tris = (int[])value.Clone(); }
 
-        public Bounds bounds
-        {
-            get
-            {
-                if (verts.Length == 0)
-                    return new Bounds();
-                Vector3 min = verts[0], max = verts[0];
-                foreach (var v in verts)
-                {
-                    min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-                    max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-                }
-                return new Bounds((min + max) * 0.5f, max - min);
-            }
-        }
-
         /// <summary>
-        /// Each vertex normal is the normalised sum of the face normals of its triangles.
+        /// Nothing reads normals, so none are kept.
         /// </summary>
         public void RecalculateNormals()
         {
-            var sums = new Vector3[verts.Length];
-            for (int i = 0; i + 2 < tris.Length; i += 3)
-            {
-                Vector3 a = verts[tris[i]], b = verts[tris[i + 1]], c = verts[tris[i + 2]];
-                Vector3 u = b - a, w = c - a;
-                var n = new Vector3(u.y * w.z - u.z * w.y, u.z * w.x - u.x * w.z, u.x * w.y - u.y * w.x);
-                sums[tris[i]] += n;
-                sums[tris[i + 1]] += n;
-                sums[tris[i + 2]] += n;
-            }
-            for (int i = 0; i < sums.Length; i++)
-                sums[i] = sums[i].normalized;
-            norms = sums;
         }
 
         internal Mesh Copy()
         {
-            return new Mesh { name = name, verts = verts, norms = norms, tris = tris };
+            return new Mesh { name = name, verts = verts, tris = tris };
         }
     }
 

@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
     {
         internal int handle;
         public string name { get; internal set; }
-        public string path { get; internal set; }
         public int buildIndex { get; internal set; }
         public GameObject[] GetRootGameObjects() { int h = handle; return Engine.objects.Where(g => g.transform.parent == null && g.ownScene.handle == h).ToArray(); }
     }
@@ -17,8 +16,8 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         private static readonly List<(string path, Action build)> scenes = new List<(string, Action)>();
-        private static Scene active = new Scene { handle = 1, name = "", path = "", buildIndex = -1 };
-        internal static readonly Scene dontDestroyScene = new Scene { handle = -1, name = "DontDestroyOnLoad", path = "", buildIndex = -1 };
+        private static Scene active = new Scene { handle = 1, name = "", buildIndex = -1 };
+        internal static readonly Scene dontDestroyScene = new Scene { handle = -1, name = "DontDestroyOnLoad", buildIndex = -1 };
         private static int nextHandle = 2;
         private static int? pending;
 
@@ -68,7 +67,7 @@ namespace UnityEngine.SceneManagement
                 foreach (var g in Engine.objects.Where(g => g.transform.parent == null && g.ownScene.handle != dontDestroyScene.handle).ToList()) Object.Destroy(g);
                 Engine.FlushDestroys();
                 var (path, build) = scenes[index];
-                active = new Scene { handle = nextHandle++, name = NameOf(path), path = path, buildIndex = index };
+                active = new Scene { handle = nextHandle++, name = NameOf(path), buildIndex = index };
                 Engine.suspend++;
                 try { build(); }
                 finally { Engine.suspend--; }
@@ -83,7 +82,7 @@ namespace UnityEngine.SceneManagement
         {
             scenes.Clear();
             pending = null;
-            active = new Scene { handle = nextHandle++, name = "", path = "", buildIndex = -1 };
+            active = new Scene { handle = nextHandle++, name = "", buildIndex = -1 };
         }
     }
 }

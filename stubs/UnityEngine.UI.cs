@@ -4,58 +4,27 @@ using UnityEngine.Events;
 namespace UnityEngine
 {
     /// <summary>
-    /// A Transform with a rectangle laid out in its parent's rectangle; a root's parent rectangle is the screen.
+    /// A Transform with a rectangle of size sizeDelta, its anchors and pivot at the centre as the engine's defaults.
     /// </summary>
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        public Rect rect
-        {
-            get
-            {
-                var p = parent as RectTransform;
-                float pw = p != null ? p.rect.width : Screen.width, ph = p != null ? p.rect.height : Screen.height;
-                float w = pw * (anchorMax.x - anchorMin.x) + sizeDelta.x, h = ph * (anchorMax.y - anchorMin.y) + sizeDelta.y;
-                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
-            }
-        }
+        public Rect rect => new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
         /// <summary>
-        /// The pivot's place relative to the anchors' reference point, kept in localPosition.
+        /// The pivot's place relative to the parent's centre, kept in localPosition.
         /// </summary>
         public Vector2 anchoredPosition
         {
-            get
-            {
-                Vector2 o = AnchorPoint();
-                return new Vector2(localPosition.x - o.x, localPosition.y - o.y);
-            }
-            set
-            {
-                Vector2 o = AnchorPoint();
-                localPosition = new Vector3(o.x + value.x, o.y + value.y, localPosition.z);
-            }
-        }
-
-        private Vector2 AnchorPoint()
-        {
-            var p = parent as RectTransform;
-            if (p == null)
-                return Vector2.zero;
-            Rect r = p.rect;
-            float ax = anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x, ay = anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y;
-            return new Vector2(r.x + r.width * ax, r.y + r.height * ay);
+            get => new Vector2(localPosition.x, localPosition.y);
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
     }
 }
 
@@ -88,16 +57,8 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
 
-        /// <summary>
-        /// Interactable, and so is every CanvasGroup on it and its parents.
-        /// </summary>
         public bool IsInteractable()
         {
-            foreach (var group in GetComponentsInParent<CanvasGroup>())
-            {
-                if (!group.interactable)
-                    return false;
-            }
             return interactable;
         }
     }
