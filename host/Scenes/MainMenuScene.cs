@@ -48,9 +48,11 @@ public static class MainMenuScene
         var overlay = Ui("Overlay", canvas, typeof(Image), typeof(PanelToggle));
         overlay.GetComponent<Image>().enabled = false;
         var settings = Settings(canvas, overlay.GetComponent<PanelToggle>(), menu, sound);
-        // The language buttons' list is shared: emptied when the menu is left, as the shop's Back does for its categories.
+        // The language buttons' list is shared: emptied when the menu is left, as the shop's Back
+        // does for its categories.
+        var language = settings.GetComponentInChildren<LanguageButton>(true);
         foreach (var button in leave)
-            button.onClick.AddListener(settings.GetComponentInChildren<LanguageButton>(true).ResetList);
+            button.onClick.AddListener(language.ResetList);
         toggler.Set("panel", settings);
         MakeButton(settings.transform, "Close", "Close", toggler.ClosePanel);
 
