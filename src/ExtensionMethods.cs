@@ -65,7 +65,7 @@ public static class ExtensionMethods
 
     public static Vector3 Round(this Vector3 v)
     {
-        return new Vector3(Mathf.Round(v.x), Mathf.Round(v.y));
+        return new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z));
     }
 
     public static List<Vector2> GetActiveChildrenLocalPosition(this Transform parent)

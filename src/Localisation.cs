@@ -6,7 +6,7 @@ public static class Localisation
 {
     public static event Action LanguageChanged;
 
-    private const string path = "Localization\\";
+    private const string path = "Localization/";
     private const string languageKey = "Language";
     static Dictionary<string, string> language;
     static SystemLanguage currentLanguage;

@@ -159,5 +159,6 @@ public class MusicPlayer : MonoBehaviour
     {
         nextTrack = nextTrack == tilt ? cityLights : tilt;
         playtime = 0;
+        changeTrack = false;
     }
 }

@@ -18,7 +18,7 @@ public class SlideAnimation : MonoBehaviour
 	
 	private IEnumerator Animate(SlideDirection slideDirection)
 	{
-		IsAnimationCompleted = true;
+		IsAnimationCompleted = false;
 		// Up gives -1, so the start is yOffset below the target. With target 0 and offset 150, Up
 		// starts at -150.
 		int direction = slideDirection == SlideDirection.Up ? -1 : +1;
@@ -36,7 +36,7 @@ public class SlideAnimation : MonoBehaviour
 		
 		rectTrans.anchoredPosition = new Vector2(rectTrans.anchoredPosition.x, targetPosition);
 		
-		IsAnimationCompleted = false;
+		IsAnimationCompleted = true;
 	}
 	
 	public void Slide(SlideDirection slideDirection)

@@ -26,6 +26,6 @@ public class SocialMoreCoinsButton : MonoBehaviour
     {
         var t = GetComponent<ButtonToggle>();
         t.Disable();
-        PlayerPrefs.SetInt(isActiveKey, DataHelper.SetBit(bitField, index, true));
+        PlayerPrefs.SetInt(isActiveKey, DataHelper.SetBit(PlayerPrefs.GetInt(isActiveKey, 0), index, true));
     }
 }

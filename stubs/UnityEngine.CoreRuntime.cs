@@ -192,7 +192,7 @@ namespace UnityEngine
         /// <summary>Text from Resources/PATH.* beside the program; art types come back blank, named by the path, when a file of that name exists.</summary>
         public static T Load<T>(string path) where T : Object
         {
-            var full = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('\\', '/'));
+            var full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             var dir = Path.GetDirectoryName(full);
             var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault() : null;
             if (file == null) return null;

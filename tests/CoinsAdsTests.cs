@@ -80,7 +80,12 @@ public class CoinsAdsTests
     public void UsedSocialButtonStaysOffAfterARestart()
     {
         using var play = new Play();
-        var used = play.Run("wait 2", "click More Coins", "click Follow Us", "look", "click Follow Us");
+        play.Run("wait 2", "click More Coins");
+        // A second social button, started beside the first, keeps the first one's saved bit.
+        var like = SceneKit.MakeButton(Object.FindObjectOfType<MoreCoinsPanel>().transform, "Like", "Like Us").gameObject;
+        like.AddComponent<ButtonToggle>();
+        like.AddComponent<SocialMoreCoinsButton>().Set("index", 1);
+        var used = play.Run("wait 0.1", "click Follow Us", "look", "click Follow Us", "click Like Us");
         Assert.Contains("Texts: 50", used);
         Assert.Contains("Follow \"FOLLOW US\" (locked)", used);
         Assert.Contains("Button \"Follow Us\" is locked", used);

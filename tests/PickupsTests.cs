@@ -102,6 +102,8 @@ public class PickupsTests
         Assert.Contains("Open URL: market://details?id=", rated);
         Assert.Contains("THANK YOU!", rated);
         Assert.Contains("Rate (locked), Close", rated);
+        play.Run("wait 1");
+        Assert.True(Object.FindObjectOfType<SlideAnimation>().IsAnimationCompleted);
         Assert.Contains("Scene loaded: Level4", play.Run("click Close", "wait 1"));
     }
 
