@@ -51,14 +51,13 @@ public class AudioController : MonoBehaviour
         // persist for the next.
         if(audioSources.ContainsKey(clipName))
         {
-            AudioSource src = audioSources[clipName];
-            return src;
+            return audioSources[clipName];
         }
 
         // First throws if no clip in the array has this name.
         var clip = clips.First(c => c.name == clipName);
         clip.LoadAudioData(); //Preload the audio clip to avoid a delay
-        AudioSource aSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+        AudioSource aSource = gameObject.AddComponent<AudioSource>();
         aSource.clip = clip;
         aSource.loop = false;
         aSource.playOnAwake = false;

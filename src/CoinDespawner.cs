@@ -5,7 +5,7 @@ public class CoinDespawner : MonoBehaviour
     #region UNITY_FUNCTIONS
     void OnEnable()
     {
-        CollisionDetector.Instance.GetComponent<CollisionDetector>().Fit += ()
+        CollisionDetector.Instance.Fit += ()
         =>
         {
             // A pooled coin gains a handler on every enable; this check makes repeated calls

@@ -89,8 +89,7 @@ public class CustomizationController : MonoBehaviour
     {
         // With nothing saved, SetColor is replayed with argument 17.
         string methodName = PlayerPrefs.GetString(methodNameKey, "SetColor");
-        // Boxed because MethodInfo.Invoke takes an object array.
-        var methodArgument = (object)PlayerPrefs.GetInt(methodArgumentKey, 17);
+        var methodArgument = PlayerPrefs.GetInt(methodArgumentKey, 17);
 
         InvokeMethodByName(methodName, methodArgument);
     }

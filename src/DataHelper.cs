@@ -12,9 +12,7 @@ public static class DataHelper
             string name = SceneManager.GetActiveScene().name;
             // All digits in the scene name are joined, so "Level12" gives 12. A name without
             // digits throws.
-            int level = name.GetNumberFromString();
-
-            return level;
+            return name.GetNumberFromString();
         }
     }
 

@@ -24,8 +24,7 @@ public class SocialMoreCoinsButton : MonoBehaviour
 
     private void Disable()
     {
-        var t = GetComponent<ButtonToggle>();
-        t.Disable();
+        GetComponent<ButtonToggle>().Disable();
         PlayerPrefs.SetInt(isActiveKey, DataHelper.SetBit(PlayerPrefs.GetInt(isActiveKey, 0), index, true));
     }
 }
