@@ -96,16 +96,16 @@ public class AudioController : MonoBehaviour
 
     public void ToggleSound(Toggle t)
     {
-        // Any Toggle value other than 0 is stored and treated as on.
-        PlayerPrefs.SetInt(isSoundOnKey, (int)t == 0 ? 0 : 1);
-        IsSoundOn = (int)t == 0 ? false : true;
+        // Any Toggle value other than Off is stored and treated as on.
+        PlayerPrefs.SetInt(isSoundOnKey, t == Toggle.Off ? 0 : 1);
+        IsSoundOn = t == Toggle.Off ? false : true;
         OnSoundToggled(t);
     }
 
     public void ToggleMusic(Toggle t)
     {
-        PlayerPrefs.SetInt(isMusicOnKey, (int)t == 0 ? 0 : 1);
-        IsMusicOn = (int)t == 0 ? false : true;
+        PlayerPrefs.SetInt(isMusicOnKey, t == Toggle.Off ? 0 : 1);
+        IsMusicOn = t == Toggle.Off ? false : true;
         OnMusicToggled(t);
     }
 

@@ -73,14 +73,14 @@ public class CubeSpawner : CollectableSpawner
                 float x = obstacle.localPosition.x;
                 float y = obstacle.localPosition.y;
 
-                return new Vector3(x, y, player.position.z + 23f + 5);
+                return new Vector3(x, y, player.position.z + positionOffset + 5);
             }
             else if (DataHelper.LevelIndex > 8)
             {
                 float x = obstacle.localPosition.x;
                 float y = obstacle.localPosition.y;
 
-                return new Vector3(x, y, player.position.z + 23f + 1.8f);
+                return new Vector3(x, y, player.position.z + positionOffset + 1.8f);
             }
 
             return base.SpawnPoint;

@@ -87,9 +87,9 @@ public class CustomizationController : MonoBehaviour
 
     private void LoadPlayerChoice()
     {
-        // With nothing saved, SetColor is replayed with argument 17.
+        // With nothing saved, SetColor is replayed with Turquoise.
         string methodName = PlayerPrefs.GetString(methodNameKey, "SetColor");
-        var methodArgument = PlayerPrefs.GetInt(methodArgumentKey, 17);
+        var methodArgument = PlayerPrefs.GetInt(methodArgumentKey, (int)MyColors.Turquoise);
 
         InvokeMethodByName(methodName, methodArgument);
     }

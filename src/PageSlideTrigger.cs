@@ -19,8 +19,8 @@ public class PageSlideTrigger : MonoBehaviour
 				return;
 		}
 
-		// A direction of 1 maps to -1, and any other value maps to +1.
-		int dir = direction == 1 ? -1 : 1;
+		// Right maps to -1, and any other value maps to +1.
+		int dir = direction == (int)ScrollDirection.Right ? -1 : 1;
 
 		if(!CanSlide(dir)) 
 		{

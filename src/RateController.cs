@@ -42,7 +42,7 @@ public class RateController : MonoBehaviour
         // level.
         if (showRateUs && DataHelper.LevelIndex > 2)
         {        
-                pageSlideTrigger.ChangePage(1);
+                pageSlideTrigger.ChangePage((int)ScrollDirection.Right);
         }
         else
         {
