@@ -38,7 +38,7 @@ public class CollisionDetector : MonoBehaviour
             if (obstacles[0].position.z - transform.position.z < zDistanceThreshold)
             {
                 DoCheck = false;
-                int isFit = 0;
+                int fitSum = 0;
                 for (var i = 0; i < shapes.Count; i++)
                 {
                     // A single obstacle is shared by every shape; otherwise obstacles and shapes
@@ -47,28 +47,28 @@ public class CollisionDetector : MonoBehaviour
 
                     if (AreAligned(obstacle, shapes[i]) && (DoesShapeFits(obstacle, shapes[i])))
                     {
-                        isFit += 1;
+                        fitSum += 1;
                     }
                     else
                     {
-                        isFit -= 1;
+                        fitSum -= 1;
                     }
                 }
 
                 // Each pair adds 1 when it fits and subtracts 1 when it does not, so two fitting
                 // pairs give 2 and one fit plus one miss gives 0.
-                InterpretCollisionCheckResult(isFit);
+                InterpretCollisionCheckResult(fitSum);
             }
         }
     }
 
-    private void InterpretCollisionCheckResult(int isFit)
+    private void InterpretCollisionCheckResult(int fitSum)
     {
         // With two obstacles both pairs must fit (sum 2); with two shapes against one obstacle a
         // sum of 0 counts as a fit; a single pair must sum to 1.
         if (obstacles.Count == 2)
         {
-            if (isFit == 2)
+            if (fitSum == 2)
             {
                 OnFit();
             }
@@ -79,7 +79,7 @@ public class CollisionDetector : MonoBehaviour
         }
         else if (shapes.Count == 2)
         {
-            if (isFit == 0)
+            if (fitSum == 0)
             {
                 OnFit();
             }
@@ -90,7 +90,7 @@ public class CollisionDetector : MonoBehaviour
         }
         else
         {
-            if (isFit == 1)
+            if (fitSum == 1)
             {
                 OnFit();
             }

@@ -40,16 +40,16 @@ public abstract class GridButtonController<T> : MonoBehaviour
     void PopulateLists()
     {
         var transforms = transform.GetActiveChildren();
-        foreach (var Transform in transforms)
+        foreach (var child in transforms)
         {
-            var b = Transform.GetComponent<Button>();
+            var b = child.GetComponent<Button>();
             if (b)
             {
                 button = b;
             }
             else
             {
-                var i = Transform.GetComponent<Image>();
+                var i = child.GetComponent<Image>();
                 if (i)
                 {
                     img = i.gameObject;

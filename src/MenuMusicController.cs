@@ -76,14 +76,14 @@ public class MenuMusicController : MonoBehaviour
             StopAllCoroutines();
             aSource.volume = 0.0f;
 
-            StartCoroutine(ac.FadeMusic(aSource, 0.0f, 1.0f, fadeSpeed, Action));
+            StartCoroutine(ac.FadeMusic(aSource, 0.0f, 1.0f, fadeSpeed, OnFadeInCompleted));
 
             // Unpauses at zero volume so the fade in is audible from silence.
             aSource.UnPause();
         }
     }
 
-    void Action()
+    void OnFadeInCompleted()
     {
         // When music was never paused, such as off at startup, the source has not been started, so
         // it is played now.

@@ -17,10 +17,10 @@ public class ObstacleShapeGenerator : ObstacleGenerator
     {
         // During the tap tutorial with two player shapes, the second shape is always used, so the
         // tutorial wall is predictable.
-        var randomPlatformIndex = tutorial && tutorial.IsTapTutorial && playerShapes.Count == 2 ? 1 : Random.Range(0, playerShapes.Count);
-        var playerShape1 = playerShapes[randomPlatformIndex];
+        var randomShapeIndex = tutorial && tutorial.IsTapTutorial && playerShapes.Count == 2 ? 1 : Random.Range(0, playerShapes.Count);
+        var playerShape = playerShapes[randomShapeIndex];
         // The holes are the player shape's exact cells, so the wall fits that shape unchanged.
-        var finalShape = gridPoints.Except(playerShape1.GetActiveChildrenLocalPosition()).ToList();
+        var finalShape = gridPoints.Except(playerShape.GetActiveChildrenLocalPosition()).ToList();
         for (var i = 0; i < finalShape.Count; i++)
         {
             var child = transform.GetChild(i).gameObject;

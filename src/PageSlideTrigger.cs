@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class PageSlideTrigger : MonoBehaviour 
 {
 	[SerializeField] private List<PageSlider> pages;
-	private int x;
+	private int slideCount;
 	
 	[EnumAction(typeof(ScrollDirection))]
 	public void ChangePage(int direction)
@@ -39,19 +39,19 @@ public class PageSlideTrigger : MonoBehaviour
 
 	private bool CanSlide(int dir)
 	{
-		// x is the net slide count, kept within [-(Count-1), Count-2]. A refused move is clamped
+		// The net slide count is kept within [-(Count-1), Count-2]. A refused move is clamped
 		// back to the bound. Three pages give [-2, 1].
-		x += dir;
+		slideCount += dir;
 		
-		if(x < -pages.Count+1)
+		if(slideCount < -pages.Count+1)
 		{
-			x = -pages.Count+1;
+			slideCount = -pages.Count+1;
 			return false;
 		}
 
-		if(x > pages.Count-2)
+		if(slideCount > pages.Count-2)
 		{
-			x = pages.Count-2;
+			slideCount = pages.Count-2;
 			return false;
 		}
 		return true;

@@ -8,19 +8,19 @@ public class PlayerSfx : MonoBehaviour
 
     [SerializeField] bool isSwitch, isSwap;
 
-    AudioController gameController;
+    AudioController audioController;
     bool isSoundPlaying;
     #region UNITY_FUNCTIONS
     void Start()
     {
-        gameController = AudioController.Instance;
-        gameController.SoundToggled += OnSoundToggled;
-        if (!gameController.IsSoundOn) return;
+        audioController = AudioController.Instance;
+        audioController.SoundToggled += OnSoundToggled;
+        if (!audioController.IsSoundOn) return;
         PlaySound();
     }
     void OnDestroy()
     {
-        gameController.SoundToggled -= OnSoundToggled;
+        audioController.SoundToggled -= OnSoundToggled;
     }
     /// <summary>
     /// Each call adds another Click handler, so calling it twice with one clip plays that clip
@@ -31,7 +31,7 @@ public class PlayerSfx : MonoBehaviour
         GetComponentInParent<PlayerController>().Click += ()
         =>
         {
-            gameController.PlaySound(clip, maxVolume);
+            audioController.PlaySound(clip, maxVolume);
         };
     }
     #endregion
@@ -48,9 +48,9 @@ public class PlayerSfx : MonoBehaviour
                 // Range with ints excludes the upper bound, so this is 0 or 1 with equal chance.
                 int soundIndex = UnityEngine.Random.Range(0, 2);
                 if (soundIndex == 0)
-                    gameController.PlaySound("Change Shape", maxVolume, 0.05f);
+                    audioController.PlaySound("Change Shape", maxVolume, 0.05f);
                 else
-                    gameController.PlaySound("Change Shape 2", maxVolume, 0.05f);
+                    audioController.PlaySound("Change Shape 2", maxVolume, 0.05f);
             };
         }
 
@@ -64,13 +64,13 @@ public class PlayerSfx : MonoBehaviour
         collisionDetector.Fit += ()
         =>
         {
-            gameController.PlaySound("Fit");
+            audioController.PlaySound("Fit");
         };
         // hit subscription
         collisionDetector.Hit += ()
         =>
         {
-            gameController.PlaySound("Hit");
+            audioController.PlaySound("Hit");
         };
     }
     void OnSoundToggled(Toggle t)
